@@ -1,0 +1,243 @@
+namespace BelbeLio.Extend
+{
+    using System;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using BelbeLio.Extensions;
+
+    /// <summary>
+    /// A grid that starts editing when a cell is entered, greys read-only cells, marks cells that
+    /// differ from their hidden _ORIG column, and treats Enter like Tab.
+    /// </summary>
+    public class DataGridViewEx : System.Windows.Forms.DataGridView
+    {
+        // セルの変更色
+        static readonly Color _cellChangesColor = Color.FromArgb(255, 250, 205);
+
+        // Readonly色
+        static readonly Color _readOnlyColor = Color.FromArgb(220, 220, 220);
+
+        // データロード中フラグ
+        bool _isDataLoad;
+
+        private System.ComponentModel.IContainer components;
+
+        // IsDataLoad
+        public bool IsDataLoad
+        {
+            // Set true while binding, so cells entered during the load do not start editing or
+            // open drop-downs.
+            set { _isDataLoad = value; }
+        }
+
+
+        public DataGridViewEx()
+        {
+            InitializeComponent();
+        }
+
+
+        /**
+         * セル入力可能時のイベント処理
+         */
+        protected override void OnCellEnter(DataGridViewCellEventArgs e)
+        {
+            base.OnCellEnter(e);
+
+            DataGridViewCell cell = this[e.ColumnIndex, e.RowIndex];
+
+            // 編集不可の場合
+            if (cell.ReadOnly == true) return;
+
+            if (!_isDataLoad)
+            {
+                // セルの種類によって分岐
+                switch (cell.GetType().Name)
+                {
+                    // The match is on the exact type name, so subclasses of these cells get only
+                    // the BeginEdit(true) below.
+                    case "DataGridViewComboBoxCell":        // コンボボックスセルの場合
+                        // The drop-down is opened at once, so one click on a combo cell shows its
+                        // list.
+                        BeginEdit(false);
+                        ((DataGridViewComboBoxEditingControl)EditingControl).DroppedDown = true;
+                        break;
+
+                    case "DataGridViewTextBoxCell":         // テキストボックスセルの場合
+                        BeginEdit(false);
+                        DataGridViewTextBoxEditingControl textBox = (DataGridViewTextBoxEditingControl)EditingControl;
+                        // Puts the caret after the text with nothing selected.
+                        textBox.Select(textBox.Text.Length, 0);
+                        break;
+                }
+                BeginEdit(true);
+            }
+        }
+
+
+        /**
+         * セルフォーマット時のイベント処理
+         */
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+        {
+            // セルが編集不可の場合背景色を変更する
+            if (this[e.ColumnIndex, e.RowIndex].ReadOnly)
+            {
+                // Read-only cells are grey and are never highlighted as changed.
+                e.CellStyle.BackColor = _readOnlyColor;
+                return;
+            }
+
+            // ORIG列が存在しない場合は処理終了
+            string viewColumnName = this.Columns[e.ColumnIndex].Name;
+            // Only columns with a matching hidden _ORIG column take part, and values are compared
+            // as text.
+            if (!Columns.Contains(viewColumnName + "_ORIG"))
+            {
+                return;
+            }
+
+            // レコード初期値から値が変更されている場合、セルの背景色を変更する。
+            if (e.Value.ToStringOrEmpty() != this[viewColumnName + "_ORIG", e.RowIndex].Value.ToStringOrEmpty())
+            {
+                e.CellStyle.BackColor = _cellChangesColor;
+                e.CellStyle.ForeColor = Color.Blue;
+                // The font is stored on the cell's own Style and stays, while the colours apply
+                // only to this paint. That is why the else branch sets Regular back.
+                this[e.ColumnIndex, e.RowIndex].Style.Font = new System.Drawing.Font(DefaultCellStyle.Font, FontStyle.Bold);
+            }
+            else
+            {
+                this[e.ColumnIndex, e.RowIndex].Style.Font = new System.Drawing.Font(DefaultCellStyle.Font, FontStyle.Regular);
+            }
+        }
+
+
+        /**
+         * Enterの処理
+         */
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            // Enter without Ctrl or Alt moves like Tab. Shift stays in keyData, so Shift+Enter
+            // moves back. This path runs while an editing control has focus.
+            if ((keyData & Keys.KeyCode) == Keys.Return &&
+                (keyData & (Keys.Control | Keys.Alt)) == 0)
+            {
+                this.ProcessTabKey(keyData);
+                return true;
+            }
+            else
+            {
+                return base.ProcessDialogKey(keyData);
+            }
+        }
+
+
+        /**
+         * セル上でのEnterの処理
+         */
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Return && !e.Handled)
+            {
+                // Marked handled so the base grid does not also move down a row.
+                e.Handled = true;
+                return this.ProcessTabKey(e.KeyData);
+            }
+            return base.ProcessDataGridViewKey(e);
+        }
+
+        /// <summary>
+        /// Inserted at position 0 and bound to 削除, matching the table's deletion column.
+        /// </summary>
+        public void AddDeletionColumn()
+        {
+            DataGridViewCheckBoxColumn col = new DataGridViewCheckBoxColumn();
+            col.DataPropertyName = "削除";
+            col.Name = "削除";
+            col.HeaderText = "削除";
+            col.SortMode = DataGridViewColumnSortMode.NotSortable;
+            col.Width = 44;
+
+            this.Columns.Insert(0, col);
+        }
+
+        /// <summary>
+        /// viewColumnSpecs rows are [0] name (also binding and header), [1] width as integer text,
+        /// [2] "Combo" or other, and [3] "Center", "Right" or else left. A non-numeric width makes
+        /// int.Parse throw.
+        /// </summary>
+        public void AddViewColumns(string[][] viewColumnSpecs)
+        {
+            // 列見出しに文字以上の余白を設けて、垂直スクロールバーが表示されていても最後の列に文字上の余白をあける。
+            this.RowHeadersWidth = 21;
+
+            for (int i = 0; i < viewColumnSpecs[0].Length; i++)
+            {
+                DataGridViewColumn col;
+
+                // コンボボックスのときはタイプが異なる
+                if (viewColumnSpecs[2][i] == "Combo")
+                {
+                    col = new DataGridViewComboBoxColumn();
+                    ((DataGridViewComboBoxColumn)col).DisplayStyle = DataGridViewComboBoxDisplayStyle.ComboBox;
+                    ((DataGridViewComboBoxColumn)col).FlatStyle = FlatStyle.Flat;
+                }
+                else
+                {
+                    col = new DataGridViewTextBoxColumn();
+                }
+
+                col.Name = viewColumnSpecs[0][i];
+                col.DataPropertyName = viewColumnSpecs[0][i];
+                col.HeaderText = viewColumnSpecs[0][i];
+                col.SortMode = DataGridViewColumnSortMode.NotSortable;
+                col.Width = int.Parse(viewColumnSpecs[1][i]);
+                switch (viewColumnSpecs[3][i])
+                {
+                    case "Center":
+                        col.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                        break;
+                    case "Right":
+                        col.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+                        break;
+                    default:
+                        col.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                        break;
+                }
+                this.Columns.Add(col);
+            }
+        }
+
+        /// <summary>
+        /// Hidden _ORIG columns must exist so OnCellFormatting can read the original values.
+        /// </summary>
+        public void AddOrigColumns(string[] origColumnNames)
+        {
+            // 元データ列を表示させないための追加
+            foreach (string column in origColumnNames)
+            {
+                DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
+
+                col.Name = column + "_ORIG";
+                col.DataPropertyName = column + "_ORIG";
+                col.Visible = false;
+                this.Columns.Add(col);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+        }
+    }
+}
