@@ -1,5 +1,4 @@
 using BelbeLio.Extensions;
-using BelbeLio.WinControl;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BelbeLio.ScoringForMRead.Tests
+{
+    /// <summary>
+    /// Runs Program.Main on its own STA thread, as the program starts, and answers its message
+    /// boxes from a timer on that thread. Mono reads HOME once per process, so each session
+    /// clears the program's folders in it first: run the tests with HOME set to a new folder.
+    /// </summary>
+    internal sealed class Session : IDisposable
+    {
+        internal static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+        internal static readonly string SettingsPath = Home + "/.local/share/BelbeLio/ScoringForMRead";
+        internal static readonly string UserPath = Home + "/採点forマークシート読取君";
+        internal static readonly string MasterPath = UserPath + "/■採点マスタ";
+        internal static readonly string CsvPath = UserPath + "/■読取値CSV";
+        internal static readonly string ResultPath = UserPath + "/■採点結果";
+
+        /// <summary>Texts of the message boxes shown, in order.</summary>
+        internal readonly List<string> Messages = new List<string>();
+        internal readonly List<Exception> Errors = new List<Exception>();
+        /// <summary>The button pressed for a message box, from its text.</summary>
+        internal Func<string, DialogResult> Answer = text => DialogResult.OK;
+        internal FormMain Main;
+        Thread _thread;
+
+        internal Session(bool clear = true)
+        {
+            foreach (string dir in new[] { SettingsPath, UserPath })
+            {
+                if (clear && Directory.Exists(dir))
+                {
+                    Directory.Delete(dir, true);
+                }
+            }
+            Directory.CreateDirectory(SettingsPath);
+            // As Program.Main sets it, for masters written before the start.
+            Program.s_settingsPath = SettingsPath.Replace('/', '\\');
+        }
+
+        /// <summary>Starts Program.Main; with waitMain, returns once FormMain is shown.</summary>
+        internal Session Start(bool waitMain = true)
+        {
+            _thread = new Thread(() =>
+            {
+                Application.ThreadException += (s, e) => Errors.Add(e.Exception);
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) => AnswerMessageBoxes();
+                timer.Start();
+                try
+                {
+                    // Runs Program.Main with the program as the entry assembly, whose folder
+                    // holds Assets and the manual.
+                    AppDomain.CurrentDomain.ExecuteAssembly(typeof(Program).Assembly.Location);
+                }
+                catch (Exception ex)
+                {
+                    Errors.Add(ex);
+                }
+                timer.Dispose();
+            });
+            _thread.SetApartmentState(ApartmentState.STA);
+            _thread.Start();
+            if (waitMain)
+            {
+                Main = WaitForm<FormMain>();
+            }
+            return this;
+        }
+
+        void AnswerMessageBoxes()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name != "MessageBoxForm" || !form.Visible || form.Tag != null)
+                {
+                    continue;
+                }
+                form.Tag = "answered";
+                string text = (string)Field(form, "msgbox_text");
+                Messages.Add(text);
+                DialogResult answer = Answer(text);
+                Button[] buttons = ((Button[])Field(form, "buttons")).Where(b => b != null).ToArray();
+                (buttons.FirstOrDefault(b => b.DialogResult == answer) ?? buttons[0]).PerformClick();
+            }
+        }
+
+        /// <summary>Waits for a shown form of type T.</summary>
+        internal T WaitForm<T>() where T : Form
+        {
+            return WaitFor(() => OpenForms().OfType<T>().FirstOrDefault(f => f.Visible), typeof(T).Name);
+        }
+
+        internal static IEnumerable<Form> OpenForms()
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                // The list changed while it was read on this thread.
+                return new Form[0];
+            }
+        }
+
+        internal T WaitFor<T>(Func<T> find, string what) where T : class
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (DateTime.Now < end)
+            {
+                T found = find();
+                if (found != null)
+                {
+                    return found;
+                }
+                if (!_thread.IsAlive)
+                {
+                    break;
+                }
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException(what + " did not come; messages: " + string.Join(" / ", Messages) + "; errors: " + string.Join(" / ", Errors));
+        }
+
+        /// <summary>Runs on the program's thread and waits for the result.</summary>
+        internal T Ui<T>(Func<T> func)
+        {
+            return (T)OpenForms().First().Invoke(func);
+        }
+
+        internal void Ui(Action action)
+        {
+            OpenForms().First().Invoke(action);
+        }
+
+        /// <summary>Runs on the program's thread without waiting, for what opens a dialog.</summary>
+        internal void Post(Action action)
+        {
+            OpenForms().First().BeginInvoke(action);
+        }
+
+        /// <summary>Clicks a form's button, a private field, on the program's thread.</summary>
+        internal void Click(Form form, string button, bool wait = true)
+        {
+            Action click = () => ((Button)Field(form, button)).PerformClick();
+            if (wait)
+            {
+                Ui(click);
+            }
+            else
+            {
+                Post(click);
+            }
+        }
+
+        internal static object Field(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (field != null)
+                {
+                    return field.GetValue(target);
+                }
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        /// <summary>Waits for the program's thread to end, as after 終了.</summary>
+        internal bool WaitForExit()
+        {
+            return _thread.Join(TimeSpan.FromSeconds(60));
+        }
+
+        public void Dispose()
+        {
+            if (_thread != null && _thread.IsAlive)
+            {
+                try
+                {
+                    Ui(() =>
+                    {
+                        foreach (Extend.FormEx form in Application.OpenForms.OfType<Extend.FormEx>())
+                        {
+                            form.EnableClose = true;
+                        }
+                        Application.Exit();
+                    });
+                }
+                catch (InvalidOperationException)
+                {
+                    // The last form closed meanwhile.
+                }
+                _thread.Join(TimeSpan.FromSeconds(30));
+            }
+        }
+    }
+}
