@@ -32,6 +32,7 @@ namespace BelbeLio.ScoringForMRead.Tests
         internal Func<string, DialogResult> Answer = text => DialogResult.OK;
         internal FormMain Main;
         Thread _thread;
+        Control _invoker;
 
         internal Session(bool clear = true)
         {
@@ -50,12 +51,17 @@ namespace BelbeLio.ScoringForMRead.Tests
         /// <summary>Starts Program.Main; with waitMain, returns once FormMain is shown.</summary>
         internal Session Start(bool waitMain = true)
         {
+            ManualResetEvent ready = new ManualResetEvent(false);
             _thread = new Thread(() =>
             {
                 Application.ThreadException += (s, e) => Errors.Add(e.Exception);
+                // Made on this thread, so that Invoke runs here what the test hands in.
+                _invoker = new Control();
+                _invoker.CreateControl();
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) => AnswerMessageBoxes();
                 timer.Start();
+                ready.Set();
                 try
                 {
                     // Runs Program.Main with the program as the entry assembly, whose folder
@@ -70,6 +76,7 @@ namespace BelbeLio.ScoringForMRead.Tests
             });
             _thread.SetApartmentState(ApartmentState.STA);
             _thread.Start();
+            ready.WaitOne();
             if (waitMain)
             {
                 Main = WaitForm<FormMain>();
@@ -97,35 +104,18 @@ namespace BelbeLio.ScoringForMRead.Tests
         /// <summary>Waits for a shown form of type T.</summary>
         internal T WaitForm<T>() where T : Form
         {
-            return WaitFor(() => OpenForms().OfType<T>().FirstOrDefault(f => f.Visible), typeof(T).Name);
-        }
-
-        internal static IEnumerable<Form> OpenForms()
-        {
-            try
-            {
-                return Application.OpenForms.Cast<Form>().ToList();
-            }
-            catch (InvalidOperationException)
-            {
-                // The list changed while it was read on this thread.
-                return new Form[0];
-            }
+            return WaitFor(() => Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)), typeof(T).Name);
         }
 
         internal T WaitFor<T>(Func<T> find, string what) where T : class
         {
             DateTime end = DateTime.Now.AddSeconds(60);
-            while (DateTime.Now < end)
+            while (DateTime.Now < end && _thread.IsAlive)
             {
                 T found = find();
                 if (found != null)
                 {
                     return found;
-                }
-                if (!_thread.IsAlive)
-                {
-                    break;
                 }
                 Thread.Sleep(50);
             }
@@ -135,18 +125,27 @@ namespace BelbeLio.ScoringForMRead.Tests
         /// <summary>Runs on the program's thread and waits for the result.</summary>
         internal T Ui<T>(Func<T> func)
         {
-            return (T)OpenForms().First().Invoke(func);
+            IAsyncResult call = _invoker.BeginInvoke(func);
+            if (!call.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(60)))
+            {
+                throw new TimeoutException("the program's thread is busy; messages: " + string.Join(" / ", Messages));
+            }
+            return (T)_invoker.EndInvoke(call);
         }
 
         internal void Ui(Action action)
         {
-            OpenForms().First().Invoke(action);
+            Ui<object>(() =>
+            {
+                action();
+                return null;
+            });
         }
 
         /// <summary>Runs on the program's thread without waiting, for what opens a dialog.</summary>
         internal void Post(Action action)
         {
-            OpenForms().First().BeginInvoke(action);
+            _invoker.BeginInvoke(action);
         }
 
         /// <summary>Clicks a form's button, a private field, on the program's thread.</summary>
@@ -165,15 +164,7 @@ namespace BelbeLio.ScoringForMRead.Tests
 
         internal static object Field(object target, string name)
         {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (field != null)
-                {
-                    return field.GetValue(target);
-                }
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
+            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         /// <summary>Waits for the program's thread to end, as after 終了.</summary>
@@ -186,21 +177,14 @@ namespace BelbeLio.ScoringForMRead.Tests
         {
             if (_thread != null && _thread.IsAlive)
             {
-                try
+                Post(() =>
                 {
-                    Ui(() =>
+                    foreach (Extend.FormEx form in Application.OpenForms.OfType<Extend.FormEx>())
                     {
-                        foreach (Extend.FormEx form in Application.OpenForms.OfType<Extend.FormEx>())
-                        {
-                            form.EnableClose = true;
-                        }
-                        Application.Exit();
-                    });
-                }
-                catch (InvalidOperationException)
-                {
-                    // The last form closed meanwhile.
-                }
+                        form.EnableClose = true;
+                    }
+                    Application.Exit();
+                });
                 _thread.Join(TimeSpan.FromSeconds(30));
             }
         }
