@@ -20,6 +20,9 @@ namespace BelbeLio.Extend
         // データロード中フラグ
         bool _isDataLoad;
 
+        // 編集中のセルの変更フラグ
+        bool _isEditingChanged;
+
         private System.ComponentModel.IContainer components;
 
         // IsDataLoad
@@ -28,6 +31,14 @@ namespace BelbeLio.Extend
             // Set true while binding, so cells entered during the load do not start editing or
             // open drop-downs.
             set { _isDataLoad = value; }
+        }
+
+        // IsCurrentCellDirty
+        public new bool IsCurrentCellDirty
+        {
+            // Also true once the editing control's text has changed: Mono never sets the base
+            // property, and the forms check a cell only when it is dirty.
+            get { return base.IsCurrentCellDirty || _isEditingChanged; }
         }
 
 
@@ -72,6 +83,49 @@ namespace BelbeLio.Extend
                 }
                 BeginEdit(true);
             }
+        }
+
+
+        /**
+         * 編集コントロール表示時のイベント処理
+         */
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            base.OnEditingControlShowing(e);
+
+            _isEditingChanged = false;
+            e.Control.TextChanged -= EditingControl_TextChanged;
+            e.Control.TextChanged += EditingControl_TextChanged;
+        }
+
+        private void EditingControl_TextChanged(object sender, EventArgs e)
+        {
+            _isEditingChanged = true;
+        }
+
+        /**
+         * セル検証時のイベント処理
+         */
+        protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
+        {
+            bool isEditing = IsCurrentCellInEditMode;
+            base.OnCellValidating(e);
+
+            // A check that cancelled the edit keeps the cell's value: Mono would still commit the
+            // edited value after this event.
+            if (isEditing && !IsCurrentCellInEditMode)
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /**
+         * セル編集終了時のイベント処理
+         */
+        protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+        {
+            _isEditingChanged = false;
+            base.OnCellEndEdit(e);
         }
 
 
