@@ -175,7 +175,9 @@ namespace BelbeLio.ScoringForMRead.Tests
 
         public void Dispose()
         {
-            if (_thread != null && _thread.IsAlive)
+            // Dialogs are closed first, the top one each time: an exit asked while a dialog is
+            // open ends the dialog's loop only, and the main loop goes on.
+            for (int i = 0; i < 10 && _thread != null && _thread.IsAlive; i++)
             {
                 Post(() =>
                 {
@@ -183,9 +185,17 @@ namespace BelbeLio.ScoringForMRead.Tests
                     {
                         form.EnableClose = true;
                     }
-                    Application.Exit();
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (dialog != null)
+                    {
+                        dialog.Close();
+                    }
+                    else
+                    {
+                        Application.Exit();
+                    }
                 });
-                _thread.Join(TimeSpan.FromSeconds(30));
+                _thread.Join(TimeSpan.FromSeconds(3));
             }
         }
     }
