@@ -20,8 +20,14 @@ namespace BelbeLio.Extend
         // データロード中フラグ
         bool _isDataLoad;
 
-        // 編集中のセルの変更フラグ
+        // Monoの実行時か
+        static readonly bool s_isMono = Type.GetType("Mono.Runtime") != null;
+
+        // 編集中のセルの変更フラグ（Mono）
         bool _isEditingChanged;
+
+        // 値の確定後に発生させるセル検証後イベント（Mono）
+        DataGridViewCellEventArgs _cellValidatedArgs;
 
         private System.ComponentModel.IContainer components;
 
@@ -38,7 +44,7 @@ namespace BelbeLio.Extend
         {
             // Also true once the editing control's text has changed: Mono never sets the base
             // property, and the forms check a cell only when it is dirty.
-            get { return base.IsCurrentCellDirty || _isEditingChanged; }
+            get { return base.IsCurrentCellDirty || (s_isMono && _isEditingChanged); }
         }
 
 
@@ -108,15 +114,31 @@ namespace BelbeLio.Extend
          */
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
+            _cellValidatedArgs = null;
             bool isEditing = IsCurrentCellInEditMode;
             base.OnCellValidating(e);
 
             // A check that cancelled the edit keeps the cell's value: Mono would still commit the
             // edited value after this event.
-            if (isEditing && !IsCurrentCellInEditMode)
+            if (s_isMono && isEditing && !IsCurrentCellInEditMode)
             {
                 e.Cancel = true;
             }
+        }
+
+        /**
+         * セル検証後のイベント処理
+         */
+        protected override void OnCellValidated(DataGridViewCellEventArgs e)
+        {
+            // Mono raises this before it stores the edited value, which the forms read and
+            // format: it is raised again once the edit has ended.
+            if (s_isMono && IsCurrentCellInEditMode)
+            {
+                _cellValidatedArgs = e;
+                return;
+            }
+            base.OnCellValidated(e);
         }
 
         /**
@@ -126,6 +148,68 @@ namespace BelbeLio.Extend
         {
             _isEditingChanged = false;
             base.OnCellEndEdit(e);
+
+            if (_cellValidatedArgs != null)
+            {
+                DataGridViewCellEventArgs validatedArgs = _cellValidatedArgs;
+                _cellValidatedArgs = null;
+                base.OnCellValidated(validatedArgs);
+            }
+        }
+
+        /**
+         * マウスボタンを離した時のイベント処理
+         */
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+
+            // Mono never asks for a row's context menu, which the forms hand out per row.
+            if (s_isMono && e.Button == MouseButtons.Right)
+            {
+                int rowIndex = HitTest(e.X, e.Y).RowIndex;
+                if (rowIndex >= 0)
+                {
+                    DataGridViewRowContextMenuStripNeededEventArgs menuArgs = new DataGridViewRowContextMenuStripNeededEventArgs(rowIndex);
+                    OnRowContextMenuStripNeeded(menuArgs);
+                    menuArgs.ContextMenuStrip?.Show(this, e.Location);
+                }
+            }
+        }
+
+        /**
+         * カレントセル変更時の処理
+         */
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            // Mono does not validate the row that is left, as the forms' row checks expect: the
+            // edit ends first, then the row is checked, and it is validated once it is left.
+            int leftRow = CurrentCellAddress.Y;
+            bool isRowLeft = s_isMono && !_isDataLoad && rowIndex >= 0 && leftRow >= 0 && leftRow < Rows.Count && rowIndex != leftRow;
+            if (isRowLeft)
+            {
+                if (!EndEdit())
+                {
+                    return false;
+                }
+                DataGridViewCellCancelEventArgs validatingArgs = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, leftRow);
+                OnRowValidating(validatingArgs);
+                if (validatingArgs.Cancel)
+                {
+                    return false;
+                }
+            }
+
+            if (!base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick))
+            {
+                return false;
+            }
+
+            if (isRowLeft && leftRow < Rows.Count)
+            {
+                OnRowValidated(new DataGridViewCellEventArgs(columnIndex, leftRow));
+            }
+            return true;
         }
 
 
