@@ -72,6 +72,8 @@ namespace BelbeLio.ScoringForMRead
 
             _mstResult	            = new MstResult();
             _mstView	            = new MstResult();
+            // The columns are made before binding, since Mono's grid binds only columns it finds then.
+            _mstView.Create         ();
             _mstView.AddOrigColumns (viewColumnSpecs[0]);
 
             FormMstView.DataSource	= _mstView.TableRef;

@@ -60,6 +60,8 @@ namespace BelbeLio.ScoringForMRead {
 
             // 全テーブル設定
             _mstView = new MstScore();
+            // The columns are made before binding, since Mono's grid binds only columns it finds then.
+            _mstView.Create();
             _mstView.AddOrigColumns(viewColumnSpecs[0]);   // 変更検出用
             FormMstView.DataSource = _mstView.TableRef;
 
