@@ -17,11 +17,6 @@ namespace BelbeLio.ScoringForMRead.Tests
             return session.WaitForm<T>();
         }
 
-        static void WaitClosed(Session session, Form form)
-        {
-            session.WaitFor(() => session.Ui(() => form.Visible ? null : form), form.Name + " closing");
-        }
-
         static DataGridViewEx Grid(Form form)
         {
             return (DataGridViewEx)Session.Field(form, "FormMstView");
@@ -79,7 +74,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                     table.Rows.Add(false, "A01", "国語", "");
                 });
                 session.Click(form, "BtnRegist");
-                WaitClosed(session, form);
+                session.WaitClosed(form);
                 MstForm forms = new MstForm();
                 forms.LoadFile();
                 Assert.Equal(new[] { "A01,国語,", "B02,数学,sugaku" }, forms.Table.AsEnumerable().Select(r => string.Join(",", r.ItemArray)));
@@ -92,7 +87,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                 EditCell(session, form, "用紙コード", 0, "A09");
                 session.Ui(() => Grid(form)["削除", 1].Value = true);
                 session.Click(form, "BtnRegist");
-                WaitClosed(session, form);
+                session.WaitClosed(form);
                 forms.LoadFile();
                 Assert.Equal(new[] { "A09" }, forms.Table.AsEnumerable().Select(r => r["用紙コード"]));
                 Assert.Equal(new[] { "form.xml", "result-A09.xml", "score-A09.xml" }, Directory.GetFiles(Session.MasterPath, "*.xml").Select(Path.GetFileName).OrderBy(f => f));

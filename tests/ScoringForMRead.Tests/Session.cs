@@ -101,10 +101,21 @@ namespace BelbeLio.ScoringForMRead.Tests
             }
         }
 
-        /// <summary>Waits for a shown form of type T.</summary>
+        /// <summary>Waits for a form of type T that is loaded and shown.</summary>
         internal T WaitForm<T>() where T : Form
         {
-            return WaitFor(() => Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)), typeof(T).Name);
+            // Mono shows a dialog before its Load has run; its Shown event comes after.
+            FieldInfo shown = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
+            return WaitFor(() => Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (shown == null || (bool)shown.GetValue(f)))), typeof(T).Name);
+        }
+
+        /// <summary>
+        /// Waits for a dialog to be closed and disposed: what its caller does after it follows
+        /// before the next call here runs.
+        /// </summary>
+        internal void WaitClosed(Form form)
+        {
+            WaitFor(() => Ui(() => form.IsDisposed ? form : null), form.Name + " closing");
         }
 
         internal T WaitFor<T>(Func<T> find, string what) where T : class

@@ -20,7 +20,7 @@ namespace BelbeLio.ScoringForMRead.Tests
         static void Close(Session session, FormSettings form)
         {
             session.Click(form, "BtnClose");
-            session.WaitFor(() => session.Ui(() => form.Visible ? null : form), "closing");
+            session.WaitClosed(form);
         }
 
         static void SetText(Session session, Form form, string name, string text)
