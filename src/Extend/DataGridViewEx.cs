@@ -65,6 +65,8 @@ namespace BelbeLio.Extend
 
             // 編集不可の場合
             if (cell.ReadOnly == true) return;
+            // Under Mono the cell entered while rows come or go belongs to another row afterwards.
+            if (s_isMono && IsListChanging) return;
 
             if (!_isDataLoad)
             {
@@ -177,15 +179,34 @@ namespace BelbeLio.Extend
             }
         }
 
+        // データソースの行の追加・削除中か
+        private bool IsListChanging
+        {
+            get
+            {
+                // A grid with a new row is left out: Mono adds its pending row to the list first.
+                CurrencyManager manager = DataSource == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager;
+                return manager != null && NewRowIndex < 0 && manager.Count != Rows.Count;
+            }
+        }
+
         /**
          * カレントセル変更時の処理
          */
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
         {
+            // While the data source adds or removes rows, Mono would store an edit in progress
+            // into the row that takes the edited one's place: the edit is dropped instead.
+            bool isListChanging = IsListChanging;
+            if (s_isMono && isListChanging && IsCurrentCellInEditMode)
+            {
+                CancelEdit();
+            }
+
             // Mono does not validate the row that is left, as the forms' row checks expect: the
             // edit ends first, then the row is checked, and it is validated once it is left.
             int leftRow = CurrentCellAddress.Y;
-            bool isRowLeft = s_isMono && !_isDataLoad && rowIndex >= 0 && leftRow >= 0 && leftRow < Rows.Count && rowIndex != leftRow;
+            bool isRowLeft = s_isMono && !_isDataLoad && !isListChanging && rowIndex >= 0 && leftRow >= 0 && leftRow < Rows.Count && rowIndex != leftRow;
             if (isRowLeft)
             {
                 if (!EndEdit())
