@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BelbeLio.Extend;
+using BelbeLio.Extensions;
 using Xunit;
 
 namespace BelbeLio.ScoringForMRead.Tests
@@ -38,10 +39,40 @@ namespace BelbeLio.ScoringForMRead.Tests
                 {
                     grid.EditingControl.Text = value.ToString();
                 }
-                grid.NotifyCurrentCellDirty(true);
                 // Tab, which checks the cell and moves on unless the check refuses it.
                 typeof(DataGridView).GetMethod("ProcessTabKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Keys.Tab });
             });
+        }
+
+        /// <summary>Picks a sheet in FormScore or FormResult and leaves the list.</summary>
+        static DataGridViewEx SelectSheet(Session session, Form form, int index)
+        {
+            ComboBox sheet = (ComboBox)Session.Field(form, "CbxForm");
+            DataGridViewEx grid = Grid(form);
+            session.Ui(() => sheet.Focus());
+            session.Ui(() => sheet.SelectedIndex = index);
+            session.Ui(() => grid.Focus());
+            return session.WaitFor(() => session.Ui(() => grid.Rows.Count > 0 ? grid : null), "the sheet's rows");
+        }
+
+        /// <summary>Picks an item of a row's context menu.</summary>
+        static void Menu(Session session, Form form, int row, string item)
+        {
+            DataGridViewEx grid = Grid(form);
+            session.Ui(() =>
+            {
+                DataGridViewRowContextMenuStripNeededEventArgs e = new DataGridViewRowContextMenuStripNeededEventArgs(row);
+                typeof(DataGridView).GetMethod("OnRowContextMenuStripNeeded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
+                ToolStripItem menuItem = e.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == item);
+                Assert.True(menuItem.Enabled);
+                typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(e.ContextMenuStrip, new object[] { new ToolStripItemClickedEventArgs(menuItem) });
+            });
+        }
+
+        static object[] Column(Session session, Form form, string column)
+        {
+            DataGridViewEx grid = Grid(form);
+            return session.Ui(() => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[column].Value.ToStringOrEmpty()).ToArray<object>());
         }
 
         static void SetUp(params string[] codes)
@@ -113,6 +144,79 @@ namespace BelbeLio.ScoringForMRead.Tests
                 EditCell(session, form, "用紙コード", 0, "");
                 Assert.Equal("A01", session.Ui(() => Grid(form)["用紙コード", 0].Value));
                 Assert.Equal(2, session.Messages.Count);
+            }
+        }
+        [Fact]
+        public void ScoringMaster_EditRowsAndSave()
+        {
+            using (Session session = new Session())
+            {
+                SetUp("A01");
+                session.Start();
+                FormScore form = Open<FormScore>(session, "BtnScoringMaster");
+                SelectSheet(session, form, 0);
+                // A new sheet has the ID row and ten rows to fill.
+                Assert.Equal(new object[] { "ID", "正答採点" }, Column(session, form, "採点区分").Distinct());
+                EditCell(session, form, "列数", 0, "3");
+                EditCell(session, form, "正答", 1, "１；２");
+                EditCell(session, form, "配点", 1, "3;1");
+                EditCell(session, form, "正答", 2, "1 2 1,3");
+                EditCell(session, form, "配点", 2, "2");
+                EditCell(session, form, "採点区分", 3, "マーク値");
+                EditCell(session, form, "備考", 4, "");
+                Assert.Equal(new object[] { "", "1; 2", "1 2, 3", "" }, Column(session, form, "正答").Take(4));
+                Assert.Equal(new object[] { "3", "1", "2", "1" }, Column(session, form, "列数").Take(4));
+                Assert.Equal("5 ", session.Ui(() => ((TextBox)Session.Field(form, "TxtTotalScore")).Text));
+
+                Menu(session, form, 3, "前に行を追加");
+                Assert.Equal(12, Column(session, form, "列数").Length);
+                Menu(session, form, 3, "この行を削除");
+                Menu(session, form, 10, "後に行を追加");
+                Assert.Equal(21, Column(session, form, "列数").Length);
+
+                session.Answer = text => DialogResult.Yes;
+                session.Click(form, "BtnClose");
+                session.WaitClosed(form);
+                MstScore score = new MstScore();
+                score.LoadFile("A01");
+                Assert.Equal(new[] { "1,1,ID,3,", "2,4,正答採点,1,1; 2", "3,5,正答採点,2,1 2, 3", "4,7,マーク値,1," },
+                    score.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["項目No"], r["開始列"], r["採点区分"], r["列数"], r["正答"])));
+            }
+        }
+
+        [Fact]
+        public void ScoringMaster_ChecksAndClosingWithoutSaving()
+        {
+            using (Session session = new Session())
+            {
+                SetUp("A01");
+                session.Start();
+                FormScore form = Open<FormScore>(session, "BtnScoringMaster");
+                SelectSheet(session, form, 0);
+                foreach (string[] check in new[]
+                {
+                    new[] { "正答", "1#", "正答値に文字 # は使用できません！" },
+                    new[] { "正答", "1,2;3", "各正答の列数が一致していません！" },
+                    new[] { "配点", "5;", "各配点は数字で入力してください！" },
+                })
+                {
+                    EditCell(session, form, check[0], 1, check[1]);
+                    Assert.Equal(check[2], session.Messages.Last());
+                    session.Ui(() => Grid(form).CancelEdit());
+                }
+                EditCell(session, form, "正答", 1, "1;2");
+                EditCell(session, form, "配点", 1, "1;2;3");
+                EditCell(session, form, "正答", 2, "1");
+                Assert.Equal("正答のパターン数より配点のパターン数が多く入力されています！", session.Messages.Last());
+                EditCell(session, form, "配点", 1, "1;2");
+                EditCell(session, form, "正答", 2, "1");
+
+                // The trial offers one sheet; いいえ drops the changes on closing.
+                session.Answer = text => DialogResult.No;
+                session.Click(form, "BtnClose");
+                session.WaitClosed(form);
+                Assert.StartsWith("内容が変更されています。", session.Messages.Last());
+                Assert.False(File.Exists(Session.MasterPath + "/score-A01.xml"));
             }
         }
     }

@@ -95,9 +95,8 @@ namespace BelbeLio.ScoringForMRead.Tests
                 form.Tag = "answered";
                 string text = (string)Field(form, "msgbox_text");
                 Messages.Add(text);
-                DialogResult answer = Answer(text);
-                Button[] buttons = ((Button[])Field(form, "buttons")).Where(b => b != null).ToArray();
-                (buttons.FirstOrDefault(b => b.DialogResult == answer) ?? buttons[0]).PerformClick();
+                // Mono's message box returns the DialogResult that closes it.
+                form.DialogResult = Answer(text);
             }
         }
 
