@@ -219,5 +219,124 @@ namespace BelbeLio.ScoringForMRead.Tests
                 Assert.False(File.Exists(Session.MasterPath + "/score-A01.xml"));
             }
         }
+        static readonly MethodInfo s_addNewRow = typeof(FormResult).GetMethod("AddNewRow", BindingFlags.NonPublic | BindingFlags.Instance);
+        static readonly MethodInfo s_removeRow = typeof(FormResult).GetMethod("RemoveRow", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>Sheet T1 of the grading tests, with its scoring master and no output master.</summary>
+        static void SetUpScored()
+        {
+            ScoringTests.WriteMasters(ScoringTests.Standard);
+            File.Delete(Session.MasterPath + "/result-T1.xml");
+        }
+
+        [Fact]
+        public void OutputMaster_BuiltFromTheScoringMaster_EditedAndSaved()
+        {
+            using (Session session = new Session())
+            {
+                SetUpScored();
+                session.Start();
+                FormResult form = Open<FormResult>(session, "BtnResultMaster");
+                SelectSheet(session, form, 0);
+                Assert.Equal(new object[] { "1", "2", "3", "4", "" }, Column(session, form, "採点No"));
+                Assert.Equal(new object[] { "", "", "", "", "2-4" }, Column(session, form, "集計"));
+                Assert.Equal(new object[] { "ID", "問1", "問2", "", "総合計" }, Column(session, form, "表示1"));
+                Assert.Equal(new object[] { "", "選択", "", "マーク", "" }, Column(session, form, "表示2"));
+
+                // 採点再読込 builds the rows again from the scoring master.
+                EditCell(session, form, "表示1", 1, "国語");
+                session.Click(form, "BtnScore");
+                Assert.Equal("問1", Column(session, form, "表示1")[1]);
+
+                Menu(session, form, 3, "後に集計行を追加");
+                EditCell(session, form, "集計", 4, "3-2{*2}");
+                Menu(session, form, 4, "前に集計行を追加");
+                Assert.Equal(7, Column(session, form, "集計").Length);
+                Menu(session, form, 4, "この集計行を削除");
+                Assert.Equal(new object[] { "", "", "", "", "2-3{*2}", "2-4" }, Column(session, form, "集計"));
+
+                session.Answer = text => DialogResult.Yes;
+                session.Click(form, "BtnClose");
+                session.WaitClosed(form);
+                MstResult result = new MstResult();
+                result.LoadFile("T1");
+                Assert.Equal(new[] { "1,1,", "2,2,", "3,3,", "4,4,", "5,,2-3{*2}", "6,,2-4" },
+                    result.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["順序"], r["採点No"], r["集計"])));
+            }
+        }
+
+        [Fact]
+        public void OutputMaster_SumChecksFormattingAndRenumbering()
+        {
+            using (Session session = new Session())
+            {
+                SetUpScored();
+                session.Start();
+                FormResult form = Open<FormResult>(session, "BtnResultMaster");
+                SelectSheet(session, form, 0);
+                EditCell(session, form, "集計", 4, "1-2-3");
+                Assert.Equal("集計の入力が誤っています！", session.Messages.Last());
+                session.Ui(() => Grid(form).CancelEdit());
+                EditCell(session, form, "集計", 4, "2{x}");
+                Assert.Equal("演算式の指定が誤っています！", session.Messages.Last());
+                session.Ui(() => Grid(form).CancelEdit());
+                EditCell(session, form, "集計", 4, "3{*2},2{{+1}}");
+                Assert.Equal("3{*2}, 2{{+1}}", Column(session, form, "集計")[4]);
+                EditCell(session, form, "集計", 4, "4 - 2,3");
+                Assert.Equal("2-4, 3", Column(session, form, "集計")[4]);
+                Assert.Equal(2, session.Messages.Count);
+
+                // An inserted number shifts the numbers and the sums below it, a removed one
+                // shifts them back and drops a reference to itself.
+                session.Ui(() => s_addNewRow.Invoke(form, new object[] { 2 }));
+                Assert.Equal(new object[] { "1", "2", "3", "4", "5", "" }, Column(session, form, "採点No"));
+                Assert.Equal("2-5, 4", Column(session, form, "集計")[5]);
+                session.Ui(() => s_removeRow.Invoke(form, new object[] { 1 }));
+                Assert.Equal(new object[] { "1", "2", "3", "4", "" }, Column(session, form, "採点No"));
+                Assert.Equal("2-4, 3", Column(session, form, "集計")[4]);
+                session.Ui(() => s_removeRow.Invoke(form, new object[] { 2 }));
+                Assert.Equal("2-3", Column(session, form, "集計")[3]);
+            }
+        }
+
+        [Fact]
+        public void MstScore_SaveRowsDropEmptyRowsAndNumberTheItems()
+        {
+            new Session();
+            Program.s_basePath = Session.UserPath;
+            Program.s_masterDir = "\\■採点マスタ";
+            MstScore score = new MstScore();
+            score.Create();
+            foreach (object[] values in new[]
+            {
+                new object[] { "ID", 4, "", "", "ID" },
+                new object[] { "マーク値", DBNull.Value, "", "", "" },
+                new object[] { "正答採点", DBNull.Value, "", "", "" },
+                new object[] { "正答採点", 2, "1,2", "3", "" },
+                new object[] { "マーク値", 3, "", "", "" },
+            })
+            {
+                DataRow row = score.TableRef.NewRow();
+                row["採点区分"] = values[0];
+                row["列数"] = values[1];
+                row["正答"] = values[2];
+                row["配点"] = values[3];
+                row["備考"] = values[4];
+                score.TableRef.Rows.Add(row);
+            }
+            score.SaveData("Z", score.CreateSaveRows());
+            Assert.Equal(new[] { "Z,1,1,ID", "Z,2,5,正答採点", "Z,3,7,マーク値" },
+                score.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["用紙コード"], r["項目No"], r["開始列"], r["採点区分"])));
+
+            // The output master splits 備考 at the first space, half or full width.
+            score.TableRef.Rows[1]["備考"] = "問2　記述 式";
+            score.TableRef.Rows[2]["備考"] = " 補足";
+            score.SaveFile("Z");
+            MstResult result = new MstResult();
+            result.Create();
+            result.CreateFromScore("Z");
+            Assert.Equal(new[] { "1,,ID,", "2,,問2,記述 式", "3,,,補足", ",2-3,総合計," },
+                result.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["採点No"], r["集計"], r["表示1"], r["表示2"])));
+        }
     }
 }

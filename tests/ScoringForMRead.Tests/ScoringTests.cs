@@ -55,7 +55,7 @@ namespace BelbeLio.ScoringForMRead.Tests
             result.SaveFile("T1");
         }
 
-        static readonly string[][] Standard =
+        internal static readonly string[][] Standard =
         {
             new[] { "ID", "3", "", "", "ID" },
             new[] { "正答採点", "1", "1; 2", "3;1", "問1 選択" },
