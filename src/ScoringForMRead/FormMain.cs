@@ -23,6 +23,8 @@ namespace BelbeLio.ScoringForMRead
         public FormMain()
         {
             InitializeComponent();
+            // Mono raises no TextChanged when the selection of a drop-down list changes.
+            CbxForm.SelectedIndexChanged += CbxForm_TextChanged;
             _codeList = new List<List<string>>();
             for (int i = 0; i < 2; i++)
             {
