@@ -197,8 +197,8 @@ namespace BelbeLio.Extend
         {
             // While the data source adds or removes rows, Mono would store an edit in progress
             // into the row that takes the edited one's place: the edit is dropped instead.
-            bool isListChanging = IsListChanging;
-            if (s_isMono && isListChanging && IsCurrentCellInEditMode)
+            bool isListChanging = s_isMono && IsListChanging;
+            if (isListChanging && IsCurrentCellInEditMode)
             {
                 CancelEdit();
             }
