@@ -48,7 +48,6 @@ namespace BelbeLio.ScoringForMRead
             if (File.Exists(_settingsFile) && (dataSet = ReadDataFile(_settingsFile, "設定マスタ")) != null)
             {
                 MstSettings mstSettings = new MstSettings();
-                mstSettings.Create();
                 mstSettings.LoadFile();
                 foreach (DataRow row in dataSet.Tables["設定マスタ"].Rows)
                 {
