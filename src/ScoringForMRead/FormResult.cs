@@ -28,6 +28,8 @@ namespace BelbeLio.ScoringForMRead
         public FormResult()
         {
             InitializeComponent();
+            // Mono raises no TextChanged when the selection of a drop-down list changes.
+            CbxForm.SelectedIndexChanged += CbxForm_TextChanged;
         }
 
         /// <summary>

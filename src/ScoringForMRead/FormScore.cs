@@ -29,6 +29,8 @@ namespace BelbeLio.ScoringForMRead {
 
         public FormScore() {
             InitializeComponent();
+            // Mono raises no TextChanged when the selection of a drop-down list changes.
+            CbxForm.SelectedIndexChanged += CbxForm_TextChanged;
         }
 
         /// <summary>
