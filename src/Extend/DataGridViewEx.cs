@@ -1,7 +1,9 @@
 namespace BelbeLio.Extend
 {
     using System;
+    using System.Collections.Generic;
     using System.Drawing;
+    using System.Linq;
     using System.Windows.Forms;
     using BelbeLio.Extensions;
 
@@ -282,7 +284,7 @@ namespace BelbeLio.Extend
             if ((keyData & Keys.KeyCode) == Keys.Return &&
                 (keyData & (Keys.Control | Keys.Alt)) == 0)
             {
-                this.ProcessTabKey(keyData);
+                ProcessTab(keyData);
                 return true;
             }
             else
@@ -301,9 +303,44 @@ namespace BelbeLio.Extend
             {
                 // Marked handled so the base grid does not also move down a row.
                 e.Handled = true;
-                return this.ProcessTabKey(e.KeyData);
+                return ProcessTab(e.KeyData);
+            }
+            if (e.KeyCode == Keys.Tab)
+            {
+                return ProcessTab(e.KeyData);
             }
             return base.ProcessDataGridViewKey(e);
+        }
+
+        /**
+         * Tabの処理
+         */
+        private bool ProcessTab(Keys keyData)
+        {
+            if (!s_isMono || CurrentCell == null)
+            {
+                return ProcessTabKey(keyData);
+            }
+
+            // Mono moves to the next column in display order even when it is hidden, as the _ORIG
+            // columns after the last visible one are, and leaves the grid with no current cell:
+            // the next visible cell is made current, in the next row after the last one (the
+            // previous with Shift), and past the grid's last cell Tab leaves it.
+            int step = (keyData & Keys.Shift) == Keys.Shift ? -1 : 1;
+            List<DataGridViewColumn> columns = Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+            int columnIndex = columns.IndexOf(CurrentCell.OwningColumn) + step;
+            int rowIndex = CurrentCellAddress.Y;
+            if (columnIndex < 0 || columnIndex >= columns.Count)
+            {
+                columnIndex = step > 0 ? 0 : columns.Count - 1;
+                rowIndex += step;
+                if (rowIndex < 0 || rowIndex >= Rows.Count)
+                {
+                    return false;
+                }
+            }
+            CurrentCell = this[columns[columnIndex].Index, rowIndex];
+            return true;
         }
 
         /// <summary>
