@@ -2,6 +2,8 @@ namespace BelbeLio.Extend
 {
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Data;
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
@@ -30,6 +32,12 @@ namespace BelbeLio.Extend
 
         // 値の確定後に発生させるセル検証後イベント（Mono）
         DataGridViewCellEventArgs _cellValidatedArgs;
+
+        // 新規行から追加中の行があるか（Mono）
+        bool _isRowAdding;
+
+        // フォーカスが離れたか（Mono）
+        bool _isLeft;
 
         private System.ComponentModel.IContainer components;
 
@@ -67,8 +75,9 @@ namespace BelbeLio.Extend
 
             // 編集不可の場合
             if (cell.ReadOnly == true) return;
-            // Under Mono the cell entered while rows come or go belongs to another row afterwards.
-            if (s_isMono && IsListChanging) return;
+            // Under Mono the cell entered while rows come or go belongs to another row afterwards,
+            // and the new row (*) is left as it is: the row it adds takes the edit.
+            if (s_isMono && (IsListChanging || e.RowIndex == NewRowIndex)) return;
 
             if (!_isDataLoad)
             {
@@ -123,10 +132,12 @@ namespace BelbeLio.Extend
             base.OnCellValidating(e);
 
             // A check that cancelled the edit keeps the cell's value: Mono would still commit the
-            // edited value after this event.
+            // edited value after this event. As on Windows, the cell stays in its edit, with the
+            // value it started from, where Mono's CancelEdit ends it.
             if (s_isMono && isEditing && !IsCurrentCellInEditMode)
             {
                 e.Cancel = true;
+                BeginEdit(false);
             }
         }
 
@@ -162,6 +173,17 @@ namespace BelbeLio.Extend
         }
 
         /**
+         * マウスボタンを押した時のイベント処理
+         */
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (CommitAddingCell())
+            {
+                base.OnMouseDown(e);
+            }
+        }
+
+        /**
          * マウスボタンを離した時のイベント処理
          */
         protected override void OnMouseUp(MouseEventArgs e)
@@ -181,15 +203,185 @@ namespace BelbeLio.Extend
             }
         }
 
+        // データソースの管理
+        private CurrencyManager ListManager
+        {
+            get { return DataSource == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager; }
+        }
+
         // データソースの行の追加・削除中か
         private bool IsListChanging
         {
             get
             {
-                // A grid with a new row is left out: Mono adds its pending row to the list first.
-                CurrencyManager manager = DataSource == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager;
-                return manager != null && NewRowIndex < 0 && manager.Count != Rows.Count;
+                // A grid with a new row (*) shows one row more than the list holds.
+                CurrencyManager manager = ListManager;
+                return manager != null && manager.Count + (NewRowIndex < 0 ? 0 : 1) != Rows.Count;
             }
+        }
+
+        /**
+         * 新規行への入力開始時の処理
+         */
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            // Under Mono the row is added by AddRow instead, and the new row made current as rows
+            // come and go adds nothing.
+            if (!s_isMono || ListManager == null)
+            {
+                base.OnUserAddedRow(e);
+            }
+        }
+
+        /**
+         * 新規行からの行追加（Mono）
+         */
+        private bool AddRow(int columnIndex)
+        {
+            // Mono moves the current cell to the list's last item on its way to the new row (*),
+            // removes the new row while its cell is current and adds an item for it twice: the
+            // item is added once, in a row of its own before the new row, which becomes current.
+            _isRowAdding = true;
+            base.SetCurrentCellAddressCore(-1, -1, false, false, false);
+            CurrencyManager manager = ListManager;
+            manager.AddNew();
+            CurrentCell = this[columnIndex, manager.Count - 1];
+            return true;
+        }
+
+        // 追加中の行が初期値のままか（Mono）
+        private bool IsAddingRowEmpty
+        {
+            get
+            {
+                DataRow row = ((DataRowView)ListManager.Current).Row;
+                // Mono stores an emptied text as "" where Windows stores DBNull.
+                return row.Table.Columns.Cast<DataColumn>().All(c => row[c].ToStringOrEmpty() == c.DefaultValue.ToStringOrEmpty());
+            }
+        }
+
+        /**
+         * 追加中の行の破棄（Mono）
+         */
+        private void DropRowAdding()
+        {
+            _isRowAdding = false;
+            ListManager.CancelCurrentEdit();
+        }
+
+        /**
+         * 追加中の行のセルの確定（Mono）
+         */
+        private bool CommitAddingCell()
+        {
+            // Mono stores the row in the list when a check refuses a cell's value, before the row
+            // has its key: the value is committed first, and a refused one keeps the edit.
+            if (!s_isMono || !_isRowAdding || !IsCurrentCellInEditMode || CommitEdit(DataGridViewDataErrorContexts.Commit))
+            {
+                return true;
+            }
+            EditingControl?.Focus();
+            return false;
+        }
+
+        /**
+         * 編集開始
+         */
+        public override bool BeginEdit(bool selectAll)
+        {
+            // Under Mono the new row itself is never edited: a row is added for it, as on entering it.
+            if (s_isMono && !_isRowAdding && CurrentCellAddress.Y == NewRowIndex && ListManager != null)
+            {
+                return AddRow(CurrentCellAddress.X);
+            }
+            return base.BeginEdit(selectAll);
+        }
+
+        /**
+         * 編集の取消
+         */
+        public new bool CancelEdit()
+        {
+            // On Windows, cancelling the row being added outside a cell's edit drops the row, as
+            // FormForm's row check expects; Mono keeps it.
+            if (s_isMono && _isRowAdding && !IsCurrentCellInEditMode)
+            {
+                DropRowAdding();
+                return true;
+            }
+            return base.CancelEdit();
+        }
+
+        /**
+         * 離れる行の検証（Mono）
+         */
+        private bool ValidateLeftRow(int rowIndex)
+        {
+            // The edit ends first, then the row is checked and its values are stored in the list;
+            // a row being added is dropped instead while it is still empty, or when its check
+            // cancels it.
+            if (!EndEdit())
+            {
+                return false;
+            }
+            int rowCount = Rows.Count;
+            if (_isRowAdding && IsAddingRowEmpty)
+            {
+                DropRowAdding();
+                return true;
+            }
+            DataGridViewCellCancelEventArgs validatingArgs = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, rowIndex);
+            OnRowValidating(validatingArgs);
+            if (validatingArgs.Cancel)
+            {
+                return false;
+            }
+            if (Rows.Count < rowCount)
+            {
+                return true;
+            }
+            OnRowValidated(new DataGridViewCellEventArgs(CurrentCellAddress.X, rowIndex));
+            _isRowAdding = false;
+            CurrencyManager manager = ListManager;
+            manager?.EndCurrentEdit();
+            // Mono shows an added item a second time once it is stored in the list.
+            while (IsListChanging && Rows.Count > manager.Count + 1)
+            {
+                Rows.RemoveAt(manager.Count);
+            }
+            return true;
+        }
+
+        /**
+         * フォーカス喪失時のイベント処理
+         */
+        protected override void OnLeave(EventArgs e)
+        {
+            // A refused value keeps its edit, and the check below keeps the focus.
+            if (CommitAddingCell())
+            {
+                base.OnLeave(e);
+            }
+            _isLeft = true;
+        }
+
+        /**
+         * 検証時のイベント処理
+         */
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            // On Windows the row is checked and stored as the grid loses the focus, so a value
+            // the buttons read reaches the table; Mono does neither. Mono also validates the grid
+            // when its form closes, which is left alone.
+            int rowIndex = CurrentCellAddress.Y;
+            bool isLeft = _isLeft;
+            _isLeft = false;
+            if (s_isMono && isLeft && rowIndex >= 0 && rowIndex < Rows.Count && (IsCurrentCellInEditMode || !ValidateLeftRow(rowIndex)))
+            {
+                e.Cancel = true;
+                return;
+            }
+            base.OnValidating(e);
         }
 
         /**
@@ -204,37 +396,35 @@ namespace BelbeLio.Extend
             {
                 CancelEdit();
             }
-
-            // Mono does not validate the row that is left, as the forms' row checks expect: the
-            // edit ends first, then the row is checked, and it is validated once it is left.
-            int leftRow = CurrentCellAddress.Y;
-            bool isRowLeft = s_isMono && !_isDataLoad && !isListChanging && rowIndex >= 0 && leftRow >= 0 && leftRow < Rows.Count && rowIndex != leftRow;
-            if (isRowLeft)
-            {
-                if (!EndEdit())
-                {
-                    return false;
-                }
-                DataGridViewCellCancelEventArgs validatingArgs = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, leftRow);
-                OnRowValidating(validatingArgs);
-                if (validatingArgs.Cancel)
-                {
-                    return false;
-                }
-            }
-
-            if (!base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick))
+            if (!CommitAddingCell())
             {
                 return false;
             }
 
-            if (isRowLeft && leftRow < Rows.Count)
+            // Mono does not validate the row that is left, as the forms' row checks expect.
+            int leftRow = CurrentCellAddress.Y;
+            if (s_isMono && !_isDataLoad && !isListChanging && rowIndex >= 0 && leftRow >= 0 && leftRow < Rows.Count && rowIndex != leftRow)
             {
-                OnRowValidated(new DataGridViewCellEventArgs(columnIndex, leftRow));
+                int rowCount = Rows.Count;
+                if (!ValidateLeftRow(leftRow))
+                {
+                    return false;
+                }
+                // The new row comes up in the place of a dropped one.
+                if (rowIndex > leftRow)
+                {
+                    rowIndex -= rowCount - Rows.Count;
+                }
             }
-            return true;
-        }
 
+            // The new row itself is never made current by the user under Mono: a row is added for it.
+            if (s_isMono && !_isDataLoad && !isListChanging && !_isRowAdding && rowIndex >= 0 && rowIndex == NewRowIndex && ListManager != null)
+            {
+                return AddRow(columnIndex);
+            }
+
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
 
         /**
          * セルフォーマット時のイベント処理

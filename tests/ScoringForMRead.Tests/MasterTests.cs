@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,35 +24,57 @@ namespace BelbeLio.ScoringForMRead.Tests
             return (DataGridViewEx)Session.Field(form, "FormMstView");
         }
 
-        /// <summary>Types a value into a grid cell as a user does and leaves the cell.</summary>
-        static void EditCell(Session session, Form form, string column, int row, object value)
+        /// <summary>Clicks a grid cell with the mouse.</summary>
+        static void ClickCell(Session session, Form form, string column, int row)
         {
             DataGridViewEx grid = Grid(form);
-            session.Ui(() =>
+            Rectangle cell = session.Ui(() => grid.GetCellDisplayRectangle(grid.Columns[column].Index, row, false));
+            session.MouseClick(grid, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+        }
+
+        /// <summary>Clicks a form's button with the mouse, which takes the focus first.</summary>
+        static void ClickButton(Session session, Form form, string button)
+        {
+            Button control = (Button)Session.Field(form, button);
+            session.MouseClick(control, new Point(control.Width / 2, control.Height / 2));
+        }
+
+        /// <summary>
+        /// Clicks a grid cell, replaces its text by typing (a list's item is picked) and leaves
+        /// it with Tab, which checks the cell and moves on unless the check refuses it.
+        /// </summary>
+        static void EditCell(Session session, Form form, string column, int row, string value)
+        {
+            DataGridViewEx grid = Grid(form);
+            ClickCell(session, form, column, row);
+            bool isText = session.Ui(() =>
             {
-                grid.CurrentCell = grid[column, row];
-                grid.BeginEdit(true);
                 if (grid.EditingControl is ComboBox combo)
                 {
                     combo.SelectedItem = value;
+                    return false;
                 }
-                else
-                {
-                    grid.EditingControl.Text = value.ToString();
-                }
-                // Tab, which checks the cell and moves on unless the check refuses it.
-                typeof(DataGridView).GetMethod("ProcessTabKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Keys.Tab });
+                ((TextBox)grid.EditingControl).SelectAll();
+                return true;
             });
+            if (isText && value.Length == 0)
+            {
+                session.Key(form, Keys.Delete);
+            }
+            else if (isText)
+            {
+                session.Type(form, value);
+            }
+            session.Key(form, Keys.Tab);
         }
 
-        /// <summary>Picks a sheet in FormScore or FormResult and leaves the list.</summary>
-        static DataGridViewEx SelectSheet(Session session, Form form, int index)
+        /// <summary>Picks a sheet in FormScore or FormResult with the keyboard.</summary>
+        static DataGridViewEx SelectSheet(Session session, Form form)
         {
             ComboBox sheet = (ComboBox)Session.Field(form, "CbxForm");
             DataGridViewEx grid = Grid(form);
             session.Ui(() => sheet.Focus());
-            session.Ui(() => sheet.SelectedIndex = index);
-            session.Ui(() => grid.Focus());
+            session.Key(form, Keys.Down);
             return session.WaitFor(() => session.Ui(() => grid.Rows.Count > 0 ? grid : null), "the sheet's rows");
         }
 
@@ -96,15 +119,21 @@ namespace BelbeLio.ScoringForMRead.Tests
         {
             using (Session session = new Session().Start())
             {
+                // Two sheets typed into the new row (*), moving on with Tab and Return; the empty
+                // row the last Return adds is left and adds nothing.
                 FormForm form = Open<FormForm>(session, "BtnSheetMaster");
-                // Mono's grid can't add through its new row: the rows go into its table.
-                session.Ui(() =>
-                {
-                    DataTable table = (DataTable)Grid(form).DataSource;
-                    table.Rows.Add(false, "B02", "数学", "sugaku");
-                    table.Rows.Add(false, "A01", "国語", "");
-                });
-                session.Click(form, "BtnRegist");
+                ClickCell(session, form, "用紙コード", 0);
+                session.Type(form, "B02");
+                session.Key(form, Keys.Tab);
+                session.Type(form, "数学");
+                session.Key(form, Keys.Tab);
+                session.Type(form, "sugaku");
+                session.Key(form, Keys.Tab, Keys.Tab);
+                session.Type(form, "A01");
+                session.Key(form, Keys.Return);
+                session.Type(form, "国語");
+                session.Key(form, Keys.Return, Keys.Return);
+                ClickButton(session, form, "BtnRegist");
                 session.WaitClosed(form);
                 MstForm forms = new MstForm();
                 forms.LoadFile();
@@ -114,15 +143,19 @@ namespace BelbeLio.ScoringForMRead.Tests
                 {
                     File.WriteAllText(Session.MasterPath + "/" + file, file);
                 }
+                // A code typed over, and a sheet ticked for deletion, go at once.
                 form = Open<FormForm>(session, "BtnSheetMaster");
-                EditCell(session, form, "用紙コード", 0, "A09");
-                session.Ui(() => Grid(form)["削除", 1].Value = true);
-                session.Click(form, "BtnRegist");
+                ClickCell(session, form, "用紙コード", 0);
+                session.Ui(() => ((TextBox)Grid(form).EditingControl).SelectAll());
+                session.Type(form, "A09");
+                ClickCell(session, form, "削除", 1);
+                ClickButton(session, form, "BtnRegist");
                 session.WaitClosed(form);
                 forms.LoadFile();
                 Assert.Equal(new[] { "A09" }, forms.Table.AsEnumerable().Select(r => r["用紙コード"]));
                 Assert.Equal(new[] { "form.xml", "result-A09.xml", "score-A09.xml" }, Directory.GetFiles(Session.MasterPath, "*.xml").Select(Path.GetFileName).OrderBy(f => f));
                 Assert.Equal("score-A01.xml", File.ReadAllText(Session.MasterPath + "/score-A09.xml"));
+                Assert.Empty(session.Errors);
             }
         }
 
@@ -134,18 +167,33 @@ namespace BelbeLio.ScoringForMRead.Tests
                 SetUp("A01", "B02");
                 session.Start();
                 FormForm form = Open<FormForm>(session, "BtnSheetMaster");
-                EditCell(session, form, "用紙コード", 0, "A/1");
-                Assert.Equal("用紙コードに文字 / は使用できません！", session.Messages.Last());
-                session.Ui(() => Grid(form).CancelEdit());
-                EditCell(session, form, "用紙コード", 0, "B02");
-                Assert.Equal("用紙コードが重複しています！", session.Messages.Last());
-                session.Ui(() => Grid(form).CancelEdit());
                 // An emptied code goes back to what it was.
                 EditCell(session, form, "用紙コード", 0, "");
                 Assert.Equal("A01", session.Ui(() => Grid(form)["用紙コード", 0].Value));
-                Assert.Equal(2, session.Messages.Count);
+
+                EditCell(session, form, "用紙コード", 2, "A/1");
+                Assert.Equal("用紙コードに文字 / は使用できません！", session.Messages.Last());
+                session.Ui(() => ((TextBox)Grid(form).EditingControl).SelectAll());
+                session.Type(form, "B02");
+                session.Key(form, Keys.Tab);
+                Assert.Equal("用紙コードが重複しています！", session.Messages.Last());
+
+                // A row left without a code is asked about: いいえ keeps it, はい drops it.
+                session.Ui(() => ((TextBox)Grid(form).EditingControl).SelectAll());
+                session.Key(form, Keys.Delete, Keys.Tab, Keys.Tab);
+                session.Type(form, "理科");
+                session.Answer = text => DialogResult.No;
+                ClickCell(session, form, "用紙名", 0);
+                Assert.StartsWith("用紙コードを入力してください！", session.Messages.Last());
+                Assert.Equal(new[] { 1, 2 }, session.Ui(() => new[] { Grid(form).CurrentCell.ColumnIndex, Grid(form).CurrentCell.RowIndex }));
+                session.Answer = text => DialogResult.Yes;
+                ClickCell(session, form, "用紙名", 0);
+                Assert.Equal(4, session.Messages.Count);
+                Assert.Equal(new object[] { "用紙A01", "用紙B02", "" }, Column(session, form, "用紙名"));
+                Assert.Empty(session.Errors);
             }
         }
+
         [Fact]
         public void ScoringMaster_EditRowsAndSave()
         {
@@ -154,12 +202,19 @@ namespace BelbeLio.ScoringForMRead.Tests
                 SetUp("A01");
                 session.Start();
                 FormScore form = Open<FormScore>(session, "BtnScoringMaster");
-                SelectSheet(session, form, 0);
+                SelectSheet(session, form);
                 // A new sheet has the ID row and ten rows to fill.
                 Assert.Equal(new object[] { "ID", "正答採点" }, Column(session, form, "採点区分").Distinct());
                 EditCell(session, form, "列数", 0, "3");
-                EditCell(session, form, "正答", 1, "１；２");
-                EditCell(session, form, "配点", 1, "3;1");
+                // Return goes on from 備考, the last column, to the next row.
+                ClickCell(session, form, "正答", 1);
+                session.Type(form, "１；２");
+                session.Key(form, Keys.Return);
+                session.Type(form, "3;1");
+                session.Key(form, Keys.Return);
+                session.Type(form, "問1");
+                session.Key(form, Keys.Return);
+                Assert.Equal(new[] { 0, 2 }, session.Ui(() => new[] { Grid(form).CurrentCell.ColumnIndex, Grid(form).CurrentCell.RowIndex }));
                 EditCell(session, form, "正答", 2, "1 2 1,3");
                 EditCell(session, form, "配点", 2, "2");
                 EditCell(session, form, "採点区分", 3, "マーク値");
@@ -174,13 +229,16 @@ namespace BelbeLio.ScoringForMRead.Tests
                 Menu(session, form, 10, "後に行を追加");
                 Assert.Equal(21, Column(session, form, "列数").Length);
 
+                // The row being edited is checked as 閉じる takes the focus: its 列数 is saved.
+                EditCell(session, form, "正答", 4, "1,2");
                 session.Answer = text => DialogResult.Yes;
-                session.Click(form, "BtnClose");
+                ClickButton(session, form, "BtnClose");
                 session.WaitClosed(form);
                 MstScore score = new MstScore();
                 score.LoadFile("A01");
-                Assert.Equal(new[] { "1,1,ID,3,", "2,4,正答採点,1,1; 2", "3,5,正答採点,2,1 2, 3", "4,7,マーク値,1," },
+                Assert.Equal(new[] { "1,1,ID,3,", "2,4,正答採点,1,1; 2", "3,5,正答採点,2,1 2, 3", "4,7,マーク値,1,", "5,8,正答採点,2,1, 2" },
                     score.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["項目No"], r["開始列"], r["採点区分"], r["列数"], r["正答"])));
+                Assert.Empty(session.Errors);
             }
         }
 
@@ -192,7 +250,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                 SetUp("A01");
                 session.Start();
                 FormScore form = Open<FormScore>(session, "BtnScoringMaster");
-                SelectSheet(session, form, 0);
+                SelectSheet(session, form);
                 foreach (string[] check in new[]
                 {
                     new[] { "正答", "1#", "正答値に文字 # は使用できません！" },
@@ -237,7 +295,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                 SetUpScored();
                 session.Start();
                 FormResult form = Open<FormResult>(session, "BtnResultMaster");
-                SelectSheet(session, form, 0);
+                SelectSheet(session, form);
                 Assert.Equal(new object[] { "1", "2", "3", "4", "" }, Column(session, form, "採点No"));
                 Assert.Equal(new object[] { "", "", "", "", "2-4" }, Column(session, form, "集計"));
                 Assert.Equal(new object[] { "ID", "問1", "問2", "", "総合計" }, Column(session, form, "表示1"));
@@ -273,7 +331,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                 SetUpScored();
                 session.Start();
                 FormResult form = Open<FormResult>(session, "BtnResultMaster");
-                SelectSheet(session, form, 0);
+                SelectSheet(session, form);
                 EditCell(session, form, "集計", 4, "1-2-3");
                 Assert.Equal("集計の入力が誤っています！", session.Messages.Last());
                 session.Ui(() => Grid(form).CancelEdit());

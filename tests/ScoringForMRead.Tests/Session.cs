@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -170,6 +171,59 @@ namespace BelbeLio.ScoringForMRead.Tests
             {
                 Post(click);
             }
+        }
+
+        static readonly MethodInfo s_wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>
+        /// A left click at a point of a control, as its window receives it: the control takes
+        /// the focus, then the button goes down and up. Waits for what the click opens to close.
+        /// </summary>
+        internal void MouseClick(Control control, Point point)
+        {
+            Ui(() =>
+            {
+                IntPtr position = (IntPtr)((point.Y << 16) | point.X);
+                s_wndProc.Invoke(control, new object[] { Message.Create(control.Handle, 0x201, (IntPtr)1, position) });
+                s_wndProc.Invoke(control, new object[] { Message.Create(control.Handle, 0x202, IntPtr.Zero, position) });
+            });
+        }
+
+        /// <summary>Keys pressed where the focus is, through the form's key processing first.</summary>
+        internal void Key(Form form, params Keys[] keys)
+        {
+            foreach (Keys key in keys)
+            {
+                Send(form, 0x100, (int)key);
+            }
+        }
+
+        /// <summary>Text typed where the focus is, one character after the other.</summary>
+        internal void Type(Form form, string text)
+        {
+            foreach (char c in text)
+            {
+                Send(form, 0x102, c);
+            }
+        }
+
+        void Send(Form form, int message, int parameter)
+        {
+            // The focus comes back to the form a little after a message box closes.
+            Control focused = WaitFor(() => Ui(() => Focused(form)), "the focus");
+            Ui(() =>
+            {
+                Message m = Message.Create(focused.Handle, message, (IntPtr)parameter, IntPtr.Zero);
+                if (!focused.PreProcessMessage(ref m))
+                {
+                    s_wndProc.Invoke(focused, new object[] { m });
+                }
+            });
+        }
+
+        static Control Focused(Control control)
+        {
+            return control.Focused ? control : control.Controls.Cast<Control>().Select(Focused).FirstOrDefault(c => c != null);
         }
 
         internal static object Field(object target, string name)
