@@ -324,6 +324,13 @@ namespace BelbeLio.ScoringForMRead
                 return;
             }
 
+            // Mono's Process.Start opens no document (it never runs xdg-open): the file is handed
+            // to xdg-open itself, with "/", which MONO_IOMAP maps only for Mono's own file calls.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                Process.Start("xdg-open", "\"" + manualPath.Replace('\\', '/') + "\"");
+                return;
+            }
             Process.Start(manualPath);
         }
 

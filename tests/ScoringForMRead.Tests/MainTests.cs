@@ -1,5 +1,5 @@
 using System;
-using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -14,9 +14,16 @@ namespace BelbeLio.ScoringForMRead.Tests
         {
             using (Session session = new Session().Start())
             {
-                // Mono 6.8 hands no document to xdg-open: Process.Start refuses the PDF.
-                Exception error = Record.Exception(() => session.Click(session.Main, "BtnManual"));
-                Assert.True(error == null || error.GetBaseException() is Win32Exception, error?.ToString());
+                // The manual goes to xdg-open: a script of that name, first on PATH, records it.
+                string bin = Session.Home + "/bin";
+                Directory.CreateDirectory(bin);
+                File.WriteAllText(bin + "/xdg-open", "#!/bin/sh\necho \"$1\" > \"" + bin + "/opened\"\n");
+                Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+                session.Click(session.Main, "BtnManual");
+                Assert.Equal(Manual, session.WaitFor(() => File.Exists(bin + "/opened") ? File.ReadAllText(bin + "/opened").Trim() : null, "xdg-open"));
+                Assert.True(session.Ui(() => session.Main.Visible));
+                Assert.Empty(session.Errors);
                 Assert.Empty(session.Messages);
 
                 File.Delete(Manual);
