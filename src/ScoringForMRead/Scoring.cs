@@ -175,7 +175,8 @@ namespace BelbeLio.ScoringForMRead {
             } while (ret == DialogResult.Retry);
             if (ret == DialogResult.OK) {
                 // Column widths are fitted by automating an installed Excel through COM after the
-                // save. This needs Excel on the machine, and it opens and saves the file again.
+                // save, or by ClosedXML where Excel can't be had; either opens and saves the file
+                // again.
                 this.AutoFitExcelBook(xlsFile);
             }
 
@@ -458,7 +459,25 @@ namespace BelbeLio.ScoringForMRead {
         /// </summary>
         /// <param name="fileName">対象ブックのファイル名</param>
         private void AutoFitExcelBook(string fileName) {
-            dynamic xlApp = Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
+            // Mono has no COM (GetTypeFromProgID throws), and without Excel the type is null.
+            Type xlType;
+            try {
+                xlType = Type.GetTypeFromProgID("Excel.Application");
+            } catch (NotImplementedException) {
+                xlType = null;
+            }
+            if (xlType == null) {
+                // Stand-in for Excel, which can't be had here: ClosedXML fits the columns of each
+                // sheet to their contents and saves the book again.
+                using (XLWorkbook book = new XLWorkbook(fileName)) {
+                    foreach (IXLWorksheet sheet in book.Worksheets) {
+                        sheet.Columns().AdjustToContents();
+                    }
+                    book.Save();
+                }
+                return;
+            }
+            dynamic xlApp = Activator.CreateInstance(xlType);
             dynamic xlsBook = xlApp.Workbooks.Open(fileName);
             for (int i = 1; i <= xlsBook.Worksheets.Count; i++) {
                 xlsBook.Worksheets(i).Cells.EntireColumn.AutoFit();

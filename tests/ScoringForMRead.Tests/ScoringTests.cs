@@ -78,15 +78,10 @@ namespace BelbeLio.ScoringForMRead.Tests
             session.Ui(() => sheet.Focus());
             session.Ui(() => sheet.SelectedIndex = 0);
             session.Ui(() => session.Main.SelectNextControl(sheet, true, true, true, true));
-            Exception error = Record.Exception(() => session.Click(session.Main, "BtnScoring"));
+            session.Click(session.Main, "BtnScoring");
+            Assert.Empty(session.Errors);
             string book = Session.ResultPath + "/test-採点結果-" + DateTime.Now.ToString("MMdd") + ".xlsx";
-            if (!File.Exists(book))
-            {
-                return null;
-            }
-            // Excel's automation, the last step, can't run here: the workbook is saved before.
-            Assert.IsType<NotImplementedException>(error.GetBaseException());
-            return new XLWorkbook(book);
+            return File.Exists(book) ? new XLWorkbook(book) : null;
         }
 
         static object[] Row(IXLWorksheet sheet, int row, int columns)
@@ -108,6 +103,13 @@ namespace BelbeLio.ScoringForMRead.Tests
                     "s4.jpg,0,,3,1,2,3,2",
                 }));
                 Assert.Equal("お試しでは100行のみ採点処理が行われます。", session.Messages[0]);
+                Assert.StartsWith("採点結果を", session.Messages[1]);
+                Assert.EndsWith("IDの誤りまたは重複があります。" + Environment.NewLine + "採点結果のエラーシートを参照してください。", session.Messages[1]);
+
+                // Without Excel, ClosedXML fits the columns to their contents: the messages of
+                // エラー take a column wider than the default.
+                IXLWorksheet error = book.Worksheet("エラー");
+                Assert.True(error.Column(3).Width > error.ColumnWidth);
 
                 IXLWorksheet result = book.Worksheet("採点結果");
                 Assert.Equal(new object[] { "ID", "問1", "問2", "", "総合計" }, Row(result, 1, 5));
@@ -119,7 +121,6 @@ namespace BelbeLio.ScoringForMRead.Tests
                 Assert.Equal(new object[] { "002", 3.0, 2.0, 5.0, 10.0 }, Row(result, 6, 5));
                 Assert.Equal(6, result.LastRowUsed().RowNumber());
 
-                IXLWorksheet error = book.Worksheet("エラー");
                 Assert.Equal(new object[] { "CSV行", "ID", "エラー内容", "jpgファイル名" }, Row(error, 1, 4));
                 Assert.Equal(new object[] { "5", "0 3", "IDが誤っています", "s4.jpg" }, Row(error, 2, 4));
                 Assert.Equal(new object[] { "3", "001", "IDが重複しています", "s2.jpg" }, Row(error, 3, 4));
