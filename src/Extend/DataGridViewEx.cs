@@ -39,6 +39,9 @@ namespace BelbeLio.Extend
         // フォーカスが離れたか（Mono）
         bool _isLeft;
 
+        // 行の挿入を見るデータソース（Mono）
+        CurrencyManager _boundListManager;
+
         private System.ComponentModel.IContainer components;
 
         // IsDataLoad
@@ -217,6 +220,48 @@ namespace BelbeLio.Extend
                 // A grid with a new row (*) shows one row more than the list holds.
                 CurrencyManager manager = ListManager;
                 return manager != null && manager.Count + (NewRowIndex < 0 ? 0 : 1) != Rows.Count;
+            }
+        }
+
+        /**
+         * データバインド完了時のイベント処理
+         */
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            // Mono has just hooked the list's changes, so this grid's handler runs after its own.
+            if (s_isMono)
+            {
+                if (_boundListManager != null)
+                {
+                    _boundListManager.ListChanged -= BoundList_ListChanged;
+                }
+                _boundListManager = ListManager;
+                if (_boundListManager != null)
+                {
+                    _boundListManager.ListChanged += BoundList_ListChanged;
+                }
+            }
+            base.OnDataBindingComplete(e);
+        }
+
+        /**
+         * データソースの行の変更時の処理（Mono）
+         */
+        private void BoundList_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            // Mono adds the row of an item inserted into the list after the last row: it is moved
+            // to the item's place, so that the cells' ReadOnly stays with their rows, as on Windows.
+            int lastIndex = _boundListManager.Count - 1;
+            if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex < lastIndex && Rows.Count > lastIndex)
+            {
+                DataGridViewRow row = Rows[lastIndex];
+                Rows.Remove(row);
+                Rows.Insert(e.NewIndex, row);
+                // The current cell's address follows its row.
+                if (CurrentCell != null)
+                {
+                    base.SetCurrentCellAddressCore(CurrentCell.ColumnIndex, CurrentCell.RowIndex, false, false, false);
+                }
             }
         }
 

@@ -225,6 +225,8 @@ namespace BelbeLio.ScoringForMRead.Tests
 
                 Menu(session, form, 3, "前に行を追加");
                 Assert.Equal(12, Column(session, form, "列数").Length);
+                // The マーク値 row moved down keeps its editable 列数 and its read-only 正答.
+                Assert.Equal(new[] { false, true }, session.Ui(() => new[] { Grid(form)["列数", 4].ReadOnly, Grid(form)["正答", 4].ReadOnly }));
                 Menu(session, form, 3, "この行を削除");
                 Menu(session, form, 10, "後に行を追加");
                 Assert.Equal(21, Column(session, form, "列数").Length);
