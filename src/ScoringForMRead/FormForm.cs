@@ -186,6 +186,37 @@ namespace BelbeLio.ScoringForMRead
             DataRow[] sameCdRows = ((DataTable)FormMstView.DataSource).AsEnumerable()
                 .Where(r => r["削除"].ToString() == "False" && r["用紙コード"].ToString() != r["用紙コード_ORIG"].ToString())
                 .ToArray();
+            // If every row is marked for deletion, the condition below fails and whatever table
+            // Create leaves is what gets saved.
+            _mstForm.Create();
+            //新規追加か複数の更新だと.NET Frameworkに判断させるために
+            //データを新規取得し直してから登録する
+            if ((from r in ((DataTable)FormMstView.DataSource).AsEnumerable() where r["削除"].ToString() == "False" select r).ToArray().Length > 0)
+            {
+                //FormMstView.DataSourceの更新データをDataRow[]に取得
+                DataView dv = ((DataTable)FormMstView.DataSource).DefaultView;
+                // Only rows not marked for deletion are kept, sorted by code, and reduced to the
+                // row-0 columns, so the helper columns are not saved.
+                dv.RowFilter = "削除 = 'false'";
+                dv.Sort = "用紙コード";
+                _mstForm.Table = dv.ToTable(false, viewColumnSpecs[0]).Copy();
+            }
+
+            //ファイル保存
+            try
+            {
+                _mstForm.SaveFile();
+            }
+            catch (IOException)
+            {
+                MessageBox.Show("用紙マスターを保存できませんでした。" + Environment.NewLine + "form.xmlを開いている場合は閉じてください。",
+                    Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Returning here leaves the dialog open, with its row checks on again, and no file
+                // is renamed or deleted for this attempt.
+                _isValidation = true;
+                return;
+            }
+
             foreach (DataRow rw in sameCdRows)
             {
                 //採点マスタと出力マスタがある場合
@@ -227,36 +258,6 @@ namespace BelbeLio.ScoringForMRead
                         }
                     }
                 }
-            }
-
-            // If every row is marked for deletion, the condition below fails and whatever table
-            // Create leaves is what gets saved.
-            _mstForm.Create();
-            //新規追加か複数の更新だと.NET Frameworkに判断させるために
-            //データを新規取得し直してから登録する
-            if ((from r in ((DataTable)FormMstView.DataSource).AsEnumerable() where r["削除"].ToString() == "False" select r).ToArray().Length > 0)
-            {
-                //FormMstView.DataSourceの更新データをDataRow[]に取得
-                DataView dv = ((DataTable)FormMstView.DataSource).DefaultView;
-                // Only rows not marked for deletion are kept, sorted by code, and reduced to the
-                // row-0 columns, so the helper columns are not saved.
-                dv.RowFilter = "削除 = 'false'";
-                dv.Sort = "用紙コード";
-                _mstForm.Table = dv.ToTable(false, viewColumnSpecs[0]).Copy();
-            }
-
-            //ファイル保存
-            try
-            {
-                _mstForm.SaveFile();
-            }
-            catch (IOException)
-            {
-                MessageBox.Show("用紙マスターを保存できませんでした。" + Environment.NewLine + "form.xmlを開いている場合は閉じてください。",
-                    Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Returning here leaves the dialog open, and no file deletion takes place for this
-                // attempt.
-                return;
             }
 
             //「削除」が"True"の行のファイルを削除する

@@ -164,8 +164,9 @@ namespace BelbeLio.ScoringForMRead
             System.Xml.Serialization.XmlSerializer serializer =
                 new System.Xml.Serialization.XmlSerializer(typeof(DataSet));
 
-            // The loop ends only after a write succeeds; any exception shows the warning and tries
-            // again. The file is overwritten, not appended.
+            // The loop ends once a write succeeds; any exception shows the warning, and 再試行
+            // tries again while キャンセル hands the failure on as an IOException, which the
+            // forms report. The file is overwritten, not appended.
             DialogResult retry = DialogResult.Retry;
             do
             {
@@ -179,15 +180,19 @@ namespace BelbeLio.ScoringForMRead
                         retry = DialogResult.OK;
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
-                    MessageBox.Show(
+                    retry = MessageBox.Show(
                         "XMLファイル" + Environment.NewLine + Environment.NewLine +
                         filePath + Environment.NewLine + Environment.NewLine +
                         "が開いています。" + Environment.NewLine + Environment.NewLine +
                         "閉じてください。",
-                        Program.s_appTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning
+                        Program.s_appTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning
                     );
+                    if (retry != DialogResult.Retry)
+                    {
+                        throw new IOException(ex.Message, ex);
+                    }
                 }
             } while (retry == DialogResult.Retry);
         }

@@ -149,6 +149,14 @@ namespace BelbeLio.ScoringForMRead.Tests
                 session.Ui(() => ((TextBox)Grid(form).EditingControl).SelectAll());
                 session.Type(form, "A09");
                 ClickCell(session, form, "削除", 1);
+                // While form.xml can't be written, キャンセル keeps the dialog open and no file is renamed.
+                session.Answer = text => text.StartsWith("XMLファイル") ? DialogResult.Cancel : DialogResult.OK;
+                using (new FileStream(Session.MasterPath + "/form.xml", FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    ClickButton(session, form, "BtnRegist");
+                }
+                Assert.StartsWith("用紙マスターを保存できませんでした。", session.Messages.Last());
+                Assert.True(File.Exists(Session.MasterPath + "/score-A01.xml"));
                 ClickButton(session, form, "BtnRegist");
                 session.WaitClosed(form);
                 forms.LoadFile();
