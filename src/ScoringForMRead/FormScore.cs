@@ -298,11 +298,11 @@ namespace BelbeLio.ScoringForMRead {
                 case "列数":
                     // 最初の行はIDなので編集禁止
                     if(e.RowIndex == 0 && inData.Length == 0) {
-                        _isValidation = false;
+                        _isValidation = true;
 
                         FormMstView.CancelEdit();
 
-                        _isValidation = true;
+                        _isValidation = false;
                         break;
                     }
 
@@ -323,9 +323,9 @@ namespace BelbeLio.ScoringForMRead {
                         MessageBox.Show("各正答の列数が一致していません！", Program.s_appTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         e.Cancel = true;
                     } else if(ret <= -1000) {
-                        // CheckCorrectValue encodes a bad character at index n as -(1000+n); for
-                        // example -1003 points to inData[3].
-                        MessageBox.Show($"正答値に文字 {inData[Math.Abs(ret) - 1000]} は使用できません！", Program.s_appTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        // CheckCorrectValue encodes a bad character at index n of the converted text
+                        // as -(1000+n); for example -1003 points to its character 3.
+                        MessageBox.Show($"正答値に文字 {Strings.StrConv(inData, VbStrConv.Narrow | VbStrConv.Katakana, 0).Replace('､', ',')[Math.Abs(ret) - 1000]} は使用できません！", Program.s_appTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         e.Cancel = true;
                     }
                     break;
@@ -486,9 +486,8 @@ namespace BelbeLio.ScoringForMRead {
             int idx = 0;
             foreach(char chk in workData) {
                 if(!Program.s_validMarkChars.Contains(chk.ToString())) {
-                    // The index counts characters of the converted text, and the caller uses it on
-                    // the raw input; the two line up only as long as the conversion keeps the
-                    // length.
+                    // The index counts characters of the converted text, which the caller reads
+                    // the character from.
                     return -(1000 + idx);
                 }
                 idx++;

@@ -264,6 +264,8 @@ namespace BelbeLio.ScoringForMRead.Tests
                 foreach (string[] check in new[]
                 {
                     new[] { "正答", "1#", "正答値に文字 # は使用できません！" },
+                    // A voiced kana becomes two half-width characters; the mark is the one refused.
+                    new[] { "正答", "ガ", "正答値に文字 ﾞ は使用できません！" },
                     new[] { "正答", "1,2;3", "各正答の列数が一致していません！" },
                     new[] { "配点", "5;", "各配点は数字で入力してください！" },
                 })
