@@ -121,6 +121,11 @@ namespace BelbeLio.ScoringForMRead
                 row["用紙コード"] = formCode;
                 row["項目No"] = no++;
                 row["開始列"] = pos;
+                // A row kept with no 列数 takes no columns.
+                if (row["列数"].ToStringOrEmpty().Length == 0)
+                {
+                    row["列数"] = 0;
+                }
                 pos += int.Parse(row["列数"].ToString());
             }
             _dataTable.Rows.Clear();

@@ -384,6 +384,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                 new object[] { "正答採点", DBNull.Value, "", "", "" },
                 new object[] { "正答採点", 2, "1,2", "3", "" },
                 new object[] { "マーク値", 3, "", "", "" },
+                new object[] { "マーク値", DBNull.Value, "", "2", "" },
             })
             {
                 DataRow row = score.TableRef.NewRow();
@@ -395,8 +396,9 @@ namespace BelbeLio.ScoringForMRead.Tests
                 score.TableRef.Rows.Add(row);
             }
             score.SaveData("Z", score.CreateSaveRows());
-            Assert.Equal(new[] { "Z,1,1,ID", "Z,2,5,正答採点", "Z,3,7,マーク値" },
-                score.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["用紙コード"], r["項目No"], r["開始列"], r["採点区分"])));
+            // A row kept with no 列数 takes none.
+            Assert.Equal(new[] { "Z,1,1,ID,4", "Z,2,5,正答採点,2", "Z,3,7,マーク値,3", "Z,4,10,マーク値,0" },
+                score.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["用紙コード"], r["項目No"], r["開始列"], r["採点区分"], r["列数"])));
 
             // The output master splits 備考 at the first space, half or full width.
             score.TableRef.Rows[1]["備考"] = "問2　記述 式";
@@ -405,7 +407,7 @@ namespace BelbeLio.ScoringForMRead.Tests
             MstResult result = new MstResult();
             result.Create();
             result.CreateFromScore("Z");
-            Assert.Equal(new[] { "1,,ID,", "2,,問2,記述 式", "3,,,補足", ",2-3,総合計," },
+            Assert.Equal(new[] { "1,,ID,", "2,,問2,記述 式", "3,,,補足", "4,,,", ",2-4,総合計," },
                 result.TableRef.Rows.Cast<DataRow>().Select(r => string.Join(",", r["採点No"], r["集計"], r["表示1"], r["表示2"])));
         }
     }
