@@ -611,10 +611,10 @@ namespace BelbeLio.ScoringForMRead
                             for (int k = 0; k < nums.Count; k++)
                             {
                                 int val     = int.Parse(nums[k].Trim());
-                                // Range ends above the removed item drop by one. A range that
-                                // shrinks to equal ends collapses, so "3-4" becomes "3" when 4 is
-                                // removed.
-                                if (val > line)
+                                // Range ends above the removed item drop by one, and so does an
+                                // upper end on it. A range that shrinks to equal ends collapses,
+                                // so "3-4" becomes "3" when 4 is removed.
+                                if (val > line || (k == 1 && val == line))
                                 {
                                     nums[k] = $"{--val}";
                                 }

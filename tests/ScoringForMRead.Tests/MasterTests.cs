@@ -366,6 +366,9 @@ namespace BelbeLio.ScoringForMRead.Tests
                 Assert.Equal("2-4, 3", Column(session, form, "集計")[4]);
                 session.Ui(() => s_removeRow.Invoke(form, new object[] { 2 }));
                 Assert.Equal("2-3", Column(session, form, "集計")[3]);
+                // A range ending on the removed number ends one below it.
+                session.Ui(() => s_removeRow.Invoke(form, new object[] { 2 }));
+                Assert.Equal("2", Column(session, form, "集計")[2]);
             }
         }
 
