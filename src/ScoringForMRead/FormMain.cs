@@ -71,10 +71,11 @@ namespace BelbeLio.ScoringForMRead
             {
                 form.ShowDialog();
             }
-            // Refreshes the sheet list before the working folders, so that list is built from the
-            // folder still selected when the settings dialog closed.
-            RequeryCbxForm();
+            // Refreshes the working folders before the sheet list and the master buttons, so they
+            // are built from the folders the settings dialog left.
             RequeryCbxBasePath();
+            RequeryCbxForm();
+            SetMstBtnEnabled();
             // Unlike the load handler, this never shows the licence-free text.
             LblLicense.Text = (Program.s_license.ValidLicense ? "" : "お試し");
         }
@@ -241,9 +242,10 @@ namespace BelbeLio.ScoringForMRead
         private void CreateCodeList()
         {
             String sDir = Program.s_basePath + Program.s_masterDir;
-            // If the master folder is missing, the lists keep their previous contents.
+            // If the master folder is missing, the lists are empty.
             if (!Directory.Exists(sDir))
             {
+                _codeList.ForEach(list => list.Clear());
                 return;
             }
             String[] master = { "score", "result" };

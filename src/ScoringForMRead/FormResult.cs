@@ -50,10 +50,11 @@ namespace BelbeLio.ScoringForMRead
             var	form	= new MstForm();
                 form.LoadFile();
             // 採点マスタに存在する用紙のみコンボボックスの対象とする
-            CbxForm.DataSource		= form.Table.AsEnumerable()
+            var	rows	= form.Table.AsEnumerable()
                                       .Where    (row=> codes.Contains(row["用紙コード"].ToString()))
-                                      .ToArray  ()
-                                      .CopyToDataTable();
+                                      .ToArray  ();
+            // With no such sheet the list is empty: CopyToDataTable takes no empty rows.
+            CbxForm.DataSource		= rows.Length > 0 ? rows.CopyToDataTable() : form.Table.Clone();
             CbxForm.DisplayMember	= "用紙名";
             CbxForm.ValueMember		= "用紙コード";
 

@@ -37,8 +37,11 @@ namespace BelbeLio.ScoringForMRead.Tests
         [Fact]
         public void WorkingFolders_AddRemove_AndTheDefaultComesBack()
         {
-            using (Session session = new Session().Start())
+            using (Session session = new Session())
             {
+                // The default folder holds the masters of a sheet, the added one none yet.
+                ScoringTests.WriteMasters(ScoringTests.Standard);
+                session.Start();
                 string added = Session.Home + "/work";
                 FormSettings form = Open(session);
                 SetText(session, form, "CbxBasePath", added);
@@ -57,6 +60,21 @@ namespace BelbeLio.ScoringForMRead.Tests
                 Assert.Equal(new object[] { added, "\\マスタ", "\\CSV", "\\結果" }, directory.TableRef.Rows.Cast<System.Data.DataRow>().Single().ItemArray);
                 Assert.Equal(new object[] { added }, BaseList(session));
                 Assert.Equal("\\結果", Program.s_resultDir);
+                // The sheet list and the master buttons are those of the added folder.
+                ComboBox sheet = (ComboBox)Session.Field(session.Main, "CbxForm");
+                Button resultMaster = (Button)Session.Field(session.Main, "BtnResultMaster");
+                Assert.Equal(0, session.Ui(() => sheet.Items.Count));
+                Assert.False(session.Ui(() => resultMaster.Enabled));
+
+                // A scoring master whose sheet is not in the sheet master: 出力マスタ設定 offers no sheet.
+                Directory.CreateDirectory(added + "/マスタ");
+                File.Copy(Session.MasterPath + "/score-T1.xml", added + "/マスタ/score-X.xml");
+                Close(session, Open(session));
+                session.Click(session.Main, "BtnResultMaster", wait: false);
+                FormResult result = session.WaitForm<FormResult>();
+                Assert.Equal(0, session.Ui(() => ((ComboBox)Session.Field(result, "CbxForm")).Items.Count));
+                session.Click(result, "BtnClose");
+                session.WaitClosed(result);
 
                 form = Open(session);
                 session.Click(form, "BtnDelete");
@@ -64,6 +82,7 @@ namespace BelbeLio.ScoringForMRead.Tests
                 directory.LoadFile();
                 Assert.Equal(new[] { DefaultBase }, directory.GetBaseDirList());
                 Assert.Equal(new object[] { DefaultBase }, BaseList(session));
+                Assert.Empty(session.Errors);
             }
         }
 
