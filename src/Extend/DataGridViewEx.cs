@@ -24,6 +24,10 @@ namespace BelbeLio.Extend
         // データロード中フラグ
         bool _isDataLoad;
 
+        // 変更セルの太字と元に戻すフォント（一度だけ作る）
+        Font _boldFont;
+        Font _regularFont;
+
         // Monoの実行時か
         static readonly bool s_isMono = Type.GetType("Mono.Runtime") != null;
 
@@ -500,11 +504,11 @@ namespace BelbeLio.Extend
                 e.CellStyle.ForeColor = Color.Blue;
                 // The font is stored on the cell's own Style and stays, while the colours apply
                 // only to this paint. That is why the else branch sets Regular back.
-                this[e.ColumnIndex, e.RowIndex].Style.Font = new System.Drawing.Font(DefaultCellStyle.Font, FontStyle.Bold);
+                this[e.ColumnIndex, e.RowIndex].Style.Font = _boldFont ?? (_boldFont = new System.Drawing.Font(DefaultCellStyle.Font, FontStyle.Bold));
             }
             else
             {
-                this[e.ColumnIndex, e.RowIndex].Style.Font = new System.Drawing.Font(DefaultCellStyle.Font, FontStyle.Regular);
+                this[e.ColumnIndex, e.RowIndex].Style.Font = _regularFont ?? (_regularFont = new System.Drawing.Font(DefaultCellStyle.Font, FontStyle.Regular));
             }
         }
 

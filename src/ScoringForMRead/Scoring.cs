@@ -140,6 +140,7 @@ namespace BelbeLio.ScoringForMRead {
                 sr.Close();
             }
             if (isError) {
+                xlsBook.Dispose();
                 return;
             }
 
@@ -173,6 +174,7 @@ namespace BelbeLio.ScoringForMRead {
                     ret = MessageBox.Show("Excelファイル" + Environment.NewLine + Environment.NewLine + xlsFile + Environment.NewLine + Environment.NewLine + "が開いています。" + Environment.NewLine + Environment.NewLine + "閉じてください。", Program.s_appTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Exclamation);
                 }
             } while (ret == DialogResult.Retry);
+            xlsBook.Dispose();
             if (ret == DialogResult.OK) {
                 // Column widths are fitted by automating an installed Excel through COM after the
                 // save, or by ClosedXML where Excel can't be had; either opens and saves the file
