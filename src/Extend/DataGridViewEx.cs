@@ -351,10 +351,11 @@ namespace BelbeLio.Extend
          */
         public new bool CancelEdit()
         {
-            // On Windows, cancelling the row being added outside a cell's edit drops the row, as
-            // FormForm's row check expects; Mono keeps it.
-            if (s_isMono && _isRowAdding && !IsCurrentCellInEditMode)
+            // On Windows, cancelling the row being added while its current cell holds no change
+            // drops the row, as FormForm's row check expects; Mono keeps it.
+            if (s_isMono && _isRowAdding && !IsCurrentCellDirty)
             {
+                base.CancelEdit();
                 DropRowAdding();
                 return true;
             }
@@ -443,7 +444,7 @@ namespace BelbeLio.Extend
             bool isListChanging = s_isMono && IsListChanging;
             if (isListChanging && IsCurrentCellInEditMode)
             {
-                CancelEdit();
+                base.CancelEdit();
             }
             if (!CommitAddingCell())
             {

@@ -194,6 +194,8 @@ namespace BelbeLio.ScoringForMRead.Tests
                 ClickCell(session, form, "用紙名", 0);
                 Assert.StartsWith("用紙コードを入力してください！", session.Messages.Last());
                 Assert.Equal(new[] { 1, 2 }, session.Ui(() => new[] { Grid(form).CurrentCell.ColumnIndex, Grid(form).CurrentCell.RowIndex }));
+                // はい also drops it from a cell other than its code.
+                ClickCell(session, form, "用紙名", 2);
                 session.Answer = text => DialogResult.Yes;
                 ClickCell(session, form, "用紙名", 0);
                 Assert.Equal(4, session.Messages.Count);
