@@ -43,9 +43,9 @@ namespace BelbeLio.ScoringForMRead {
             DisableCloseMenu();
 
             // 用紙コンボボックスデータ設定
-            MstForm mstFrom = new MstForm();
-            mstFrom.LoadFile();
-            CbxForm.DataSource = mstFrom.ComboBoxDataTable();
+            MstForm mstForm = new MstForm();
+            mstForm.LoadFile();
+            CbxForm.DataSource = mstForm.ComboBoxDataTable();
             CbxForm.DisplayMember = "用紙名";
             CbxForm.ValueMember = "用紙コード";
             CbxForm.SelectedIndex = -1;
@@ -155,7 +155,7 @@ namespace BelbeLio.ScoringForMRead {
             // row.
             if(_mstView.Table.Rows.Count <= 1) {
                 if(_mstView.Table.Rows.Count == 0) {
-                    _mstView.CreatIdRow();
+                    _mstView.CreateIdRow();
                 }
                 _mstView.AddNewRow(-10);
             }

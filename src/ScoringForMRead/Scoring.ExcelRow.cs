@@ -58,12 +58,12 @@ namespace BelbeLio.ScoringForMRead {
                             itemScore += value;
                         }
                         if (match.Groups[2].Length > 0) {
-                            itemScore = this.FomulaScore(scores, new[] { match.Groups[2].Value, "{" + match.Groups[2].Value + "}" }, itemScore, xlsError);
+                            itemScore = this.FormulaScore(scores, new[] { match.Groups[2].Value, "{" + match.Groups[2].Value + "}" }, itemScore, xlsError);
                         }
                         total += itemScore;
                     }
                     if (matchCalc.Groups[2].Length > 0) {
-                        total = this.FomulaScore(scores, new[] { matchCalc.Groups[2].Value, "{{" + matchCalc.Groups[2].Value + "}}" }, total, xlsError);
+                        total = this.FormulaScore(scores, new[] { matchCalc.Groups[2].Value, "{{" + matchCalc.Groups[2].Value + "}}" }, total, xlsError);
                     }
                     cell.Value = total;
                 }

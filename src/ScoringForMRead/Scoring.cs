@@ -352,7 +352,7 @@ namespace BelbeLio.ScoringForMRead {
         /// <param name="score">現在値</param>
         /// <param name="xlsError">エラー一覧シート</param>
         /// <returns></returns>
-        private int FomulaScore(List<string> scores, string[] formula, int score, IXLWorksheet xlsError) {
+        private int FormulaScore(List<string> scores, string[] formula, int score, IXLWorksheet xlsError) {
             int result = 0;
             int errorRow = (xlsError.LastRowUsed() == null ? 1 : xlsError.LastRowUsed().RowNumber()) + 1;
             if (formula.Length > 0) {

@@ -235,7 +235,7 @@ namespace BelbeLio.ScoringForMRead
         /**
          * テーブルの初期化処理
          */
-        internal void Crear()
+        internal void Clear()
         {
             // テーブルの初期化処理
             _dataTable.Clear();

@@ -95,7 +95,7 @@ namespace BelbeLio.ScoringForMRead
             return rows.ToArray();
         }
 
-        internal void CreatIdRow()
+        internal void CreateIdRow()
         {
             DataRow row = _dataTable.NewRow();
             row["採点区分"] = "ID";
@@ -239,7 +239,7 @@ namespace BelbeLio.ScoringForMRead
 
         }
 
-        internal void CreatIdRow()
+        internal void CreateIdRow()
         {
             DataRow row = Table.NewRow();
             row["採点No"] = 1;
