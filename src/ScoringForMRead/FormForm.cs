@@ -10,7 +10,7 @@ namespace BelbeLio.ScoringForMRead
 {
     internal partial class FormForm : FormEx
     {
-        private const string EXTRACT_FILE_PREFIXES = "score-,result-";
+        private const string MASTER_FILE_PREFIXES = "score-,result-";
         /// <summary>
         /// Each inner array describes one grid column, in this order: header and column name,
         /// width, cell type and alignment. Row 0 also supplies the column names for the
@@ -183,7 +183,7 @@ namespace BelbeLio.ScoringForMRead
 
             //FormMstView.DataSourceを. _mstForm.Tableに反映する
             //用紙コードが変更されたDataRow達
-            DataRow[] sameCdRows = ((DataTable)FormMstView.DataSource).AsEnumerable()
+            DataRow[] changedCdRows = ((DataTable)FormMstView.DataSource).AsEnumerable()
                 .Where(r => r["削除"].ToString() == "False" && r["用紙コード"].ToString() != r["用紙コード_ORIG"].ToString())
                 .ToArray();
             // If every row is marked for deletion, the condition below fails and whatever table
@@ -217,23 +217,23 @@ namespace BelbeLio.ScoringForMRead
                 return;
             }
 
-            foreach (DataRow rw in sameCdRows)
+            foreach (DataRow rw in changedCdRows)
             {
                 //採点マスタと出力マスタがある場合
-                foreach (string pre in EXTRACT_FILE_PREFIXES.Split(','))
+                foreach (string pre in MASTER_FILE_PREFIXES.Split(','))
                 {
-                    string revPath = masterPath + "\\" + pre + rw["用紙コード_ORIG"].ToString() + ".xml";
-                    string cgdPath = masterPath + "\\" + pre + rw["用紙コード"].ToString() + ".xml";
+                    string origPath = masterPath + "\\" + pre + rw["用紙コード_ORIG"].ToString() + ".xml";
+                    string newPath = masterPath + "\\" + pre + rw["用紙コード"].ToString() + ".xml";
                     // Renaming is done only when the old file exists. If a file for the new code
                     // already exists, nothing is moved and the old file stays.
-                    if (File.Exists(revPath))
+                    if (File.Exists(origPath))
                     {
-                        bool reko;
-                        if (File.Exists(cgdPath))
+                        bool retry;
+                        if (File.Exists(newPath))
                         {
                             //新ファイルがある場合
                             //元ファイルを触らないようにして案内だけをする
-                            MessageBox.Show(cgdPath + Environment.NewLine +"が既に存在しています。" + Environment.NewLine + Environment.NewLine + revPath + Environment.NewLine + "はそのまま残します。",
+                            MessageBox.Show(newPath + Environment.NewLine +"が既に存在しています。" + Environment.NewLine + Environment.NewLine + origPath + Environment.NewLine + "はそのまま残します。",
                                 Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                         else
@@ -243,18 +243,18 @@ namespace BelbeLio.ScoringForMRead
                             // from here.
                             do
                             {
-                                reko = false;
+                                retry = false;
                                 try
                                 {
-                                    File.Move(revPath, cgdPath);
+                                    File.Move(origPath, newPath);
                                 }
                                 catch (IOException)
                                 {
-                                    MessageBox.Show(revPath + Environment.NewLine + "を" + Environment.NewLine + cgdPath + Environment.NewLine + "に変更できません。" + Environment.NewLine + "開いている場合は閉じてください。",
+                                    MessageBox.Show(origPath + Environment.NewLine + "を" + Environment.NewLine + newPath + Environment.NewLine + "に変更できません。" + Environment.NewLine + "開いている場合は閉じてください。",
                                         Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                    reko = true;
+                                    retry = true;
                                 }
-                            } while (reko);
+                            } while (retry);
                         }
                     }
                 }
@@ -268,15 +268,15 @@ namespace BelbeLio.ScoringForMRead
                 {
                     // The dashes are stripped and then re-added, giving the same names as the
                     // rename step. For example, code "X" yields score-X.xml and result-X.xml.
-                    foreach (string pre in EXTRACT_FILE_PREFIXES.Replace("-", "").Split(','))
+                    foreach (string pre in MASTER_FILE_PREFIXES.Replace("-", "").Split(','))
                     {
                         string fPath = masterPath + "\\" + pre + "-" + cd + ".xml";
-                        bool reko;
+                        bool retry;
                         // A missing file is skipped. A locked one is retried until it can be
                         // deleted.
                         do
                         {
-                            reko = false;
+                            retry = false;
                             if (File.Exists(fPath))
                             {
                                 try
@@ -287,10 +287,10 @@ namespace BelbeLio.ScoringForMRead
                                 {
                                     MessageBox.Show(fPath + Environment.NewLine + "を削除できません。" + Environment.NewLine + "開いている場合は閉じてください。",
                                         Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                    reko = true;
+                                    retry = true;
                                 }
                             }
-                        } while (reko);
+                        } while (retry);
                     }
                 }
             }
