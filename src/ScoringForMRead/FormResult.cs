@@ -108,9 +108,9 @@ namespace BelbeLio.ScoringForMRead
         /// </summary>
         private void CbxForm_Leave(object sender, EventArgs e)
         {
-            var	form	= CbxForm.SelectedValue.ToStringOrEmpty();
+            var	formCode	= CbxForm.SelectedValue.ToStringOrEmpty();
             // Leaving without a change keeps the current edits as they are.
-            if (_curFormCode == form)
+            if (_curFormCode == formCode)
             {
                 return;
             }
@@ -167,18 +167,18 @@ namespace BelbeLio.ScoringForMRead
             // 選択された用紙の採点結果マスタを読込むとともにビューも更新する
             FormMstView.IsDataLoad  = true;
 
-            _mstResult.LoadFile	(form);
+            _mstResult.LoadFile	(formCode);
             _mstView.Table		= _mstResult.Table;
             _mstView.CopyToOrigColumns (viewColumnSpecs[0]);
 
             // With at most one row stored, the grid is built from the scoring items instead.
             if (_mstView.Table.Rows.Count <= 1)
             {
-                _mstView.CreateFromScore (form);
+                _mstView.CreateFromScore (formCode);
             }
             SetCellsReadOnly();
             _isDeleted	    = false;
-            _curFormCode	= form;
+            _curFormCode	= formCode;
             BtnScore.Enabled= true;
             
             FormMstView.IsDataLoad  = false;
