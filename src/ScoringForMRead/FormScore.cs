@@ -310,7 +310,7 @@ namespace BelbeLio.ScoringForMRead {
                     if(inData.Length == 0) break;
 
                     // 不正値チェック
-                    if(!int.TryParse(inData, NumberStyles.None, CultureInfo.InvariantCulture, out int z)) {
+                    if(!int.TryParse(inData, NumberStyles.None, CultureInfo.InvariantCulture, out _)) {
                         MessageBox.Show("列数は数字で入力してください！", Program.s_appTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         e.Cancel = true;
                     }
@@ -571,7 +571,7 @@ namespace BelbeLio.ScoringForMRead {
             // makes the whole value invalid.
             foreach(string buf in inValue.Split(';')) {
                 inCount++;
-                if(!int.TryParse(buf.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out int minScore)) {
+                if(!int.TryParse(buf.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _)) {
                     return -1;
                 }
             }
@@ -591,10 +591,10 @@ namespace BelbeLio.ScoringForMRead {
 
                 // Only the highest score among the patterns is added, for example "3;5" counts as
                 // 5. int.Parse relies on CellValidating having rejected non-digits.
-                var sum = txtScore.Split(';')
+                var scores = txtScore.Split(';')
                     .Select(x => int.Parse(x.Trim()))
                     .ToList();
-                totalScore += sum.Max();
+                totalScore += scores.Max();
             }
 
             // The trailing space keeps the right-aligned number away from the border.
