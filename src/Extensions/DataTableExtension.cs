@@ -46,7 +46,7 @@ namespace BelbeLio.Extensions
 
             // Only columns present in both tables, matched by name, are copied. The list comes
             // from the first row's table, so every row should come from that same table.
-            foreach (DataColumn column in ((DataRow)rows[0]).Table.Columns)
+            foreach (DataColumn column in rows[0].Table.Columns)
             {
                 if (self.Columns.Contains(column.ColumnName))
                 {

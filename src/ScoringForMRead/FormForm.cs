@@ -199,7 +199,7 @@ namespace BelbeLio.ScoringForMRead
                 // row-0 columns, so the helper columns are not saved.
                 dv.RowFilter = "削除 = 'false'";
                 dv.Sort = "用紙コード";
-                _mstForm.Table = dv.ToTable(false, viewColumnSpecs[0]).Copy();
+                _mstForm.Table = dv.ToTable(false, viewColumnSpecs[0]);
             }
 
             //ファイル保存

@@ -28,8 +28,7 @@ namespace BelbeLio.ScoringForMRead
             _codeList = new List<List<string>>();
             for (int i = 0; i < 2; i++)
             {
-                List<String> list = new List<string>();
-                _codeList.Add(list);
+                _codeList.Add(new List<string>());
             }
 
         }
@@ -39,7 +38,7 @@ namespace BelbeLio.ScoringForMRead
         /// </summary>
         private void FormMain_Load(object sender, EventArgs e)
         {
-            List<String> versionNumberList  = (((Version)Assembly.GetExecutingAssembly().GetName().Version).ToStringOrEmpty("")).Split('.').ToList();
+            List<String> versionNumberList = Assembly.GetExecutingAssembly().GetName().Version.ToStringOrEmpty("").Split('.').ToList();
             versionNumberList.RemoveAt(versionNumberList.Count - 1);
             this.Text = Program.s_appTitle + " - Ver." + Strings.StrConv(String.Join(".", versionNumberList), VbStrConv.Wide, 0).Replace("．", ".");
 
@@ -233,7 +232,6 @@ namespace BelbeLio.ScoringForMRead
             // Output masters need at least one scoring master, so index 0 holds scoring codes and
             // index 1 holds output codes.
             BtnResultMaster.Enabled = (_codeList[0].Count > 0);
-            form = null;
         }
 
         /// <summary>

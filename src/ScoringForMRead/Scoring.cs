@@ -73,7 +73,6 @@ namespace BelbeLio.ScoringForMRead {
             MstScore mstScore = new MstScore();
             mstScore.LoadFile(formCode);
             _rowsScore = mstScore.TableRef.AsEnumerable().ToArray();
-            mstScore = null;
 
             // 配点の合計を求める
             _maxScore = this.MaxScore();
@@ -228,7 +227,6 @@ namespace BelbeLio.ScoringForMRead {
             scores.Clear();
             scores.Add(line.ToString());
             scores.Add(csv[0]);
-            _ = _rowsScore.AsEnumerable().Select(row => int.Parse(row["列数"].ToString())).Sum();
             foreach (DataRow rowScore in _rowsScore) {
                 int start = int.Parse(rowScore["開始列"].ToString());
                 int length = int.Parse(rowScore["列数"].ToString());

@@ -105,7 +105,6 @@ namespace BelbeLio.ScoringForMRead
                             (DataSet)serializer.Deserialize(reader);
                         reader.Close();
                     }
-                    serializer = null;
                 }
                 if (_dataset.Tables.Count == 1)
                 {

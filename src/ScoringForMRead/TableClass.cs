@@ -288,11 +288,11 @@ namespace BelbeLio.ScoringForMRead
                 {
                     if (char.IsWhiteSpace(s, 0))
                     {
-                        rRow["表示2"] = s.TrimStart(new char[] { });
+                        rRow["表示2"] = s.TrimStart();
                     }
                     else
                     {
-                        int pos = sRow["備考"].ToStringOrEmpty().IndexOfAny(new[] { ' ', '　' });
+                        int pos = s.IndexOfAny(new[] { ' ', '　' });
                         if (pos < 0)
                         {
                             rRow["表示1"] = s;
@@ -300,7 +300,7 @@ namespace BelbeLio.ScoringForMRead
                         else
                         {
                             rRow["表示1"] = s.Left(pos);
-                            rRow["表示2"] = s.Substring(pos).TrimStart(new char[] { });
+                            rRow["表示2"] = s.Substring(pos).TrimStart();
                         }
                     }
                 }
