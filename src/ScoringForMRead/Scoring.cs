@@ -264,10 +264,10 @@ namespace BelbeLio.ScoringForMRead {
                                 // A read cell can hold several marks separated by spaces, and "-1"
                                 // means no mark. Removing the "-1" entries lets an unmarked cell
                                 // compare as empty.
-                                List<string> self = new List<string>(csv[start + j].Trim().Split(' '));
-                                for (int k = self.Count - 1; k >= 0; k--) {
-                                    if (self[k] == "-1") {
-                                        self.RemoveAt(k);
+                                List<string> marks = new List<string>(csv[start + j].Trim().Split(' '));
+                                for (int k = marks.Count - 1; k >= 0; k--) {
+                                    if (marks[k] == "-1") {
+                                        marks.RemoveAt(k);
                                     }
                                 }
                                 // 正答を空白で分離する
@@ -286,12 +286,12 @@ namespace BelbeLio.ScoringForMRead {
                                     }
                                 }
                                 // 読取値が正答以外を含んでいれば終了
-                                if (self.Count < minOkCount || self.Count > maxOkCount) {
+                                if (marks.Count < minOkCount || marks.Count > maxOkCount) {
                                     score = 0;
                                     break;
                                 }
                                 int count = 0;
-                                foreach (string item in self) {
+                                foreach (string item in marks) {
                                     if (ok.Contains(item)) {
                                         count++;
                                     }
@@ -420,14 +420,14 @@ namespace BelbeLio.ScoringForMRead {
             // The header makes row 1 used, so errors start at row 2.
             int errorRow = xlsSheet.LastRowUsed().RowNumber() + 1;
 
-            foreach (String[] sls in idList) {
+            foreach (String[] row in idList) {
                 // An ID with any blank digit, or the wrong length, is flagged as wrong. Blank IDs
                 // are also grouped as duplicates below.
-                if (sls[1].Replace(" ", "").Length != this._idLength) {
-                    xlsSheet.Cell(errorRow, 1).Value = sls[0];
-                    xlsSheet.Cell(errorRow, 2).Value = sls[1];
+                if (row[1].Replace(" ", "").Length != this._idLength) {
+                    xlsSheet.Cell(errorRow, 1).Value = row[0];
+                    xlsSheet.Cell(errorRow, 2).Value = row[1];
                     xlsSheet.Cell(errorRow, 3).Value = this._idName + "が誤っています";
-                    xlsSheet.Cell(errorRow, 4).Value = sls[2];
+                    xlsSheet.Cell(errorRow, 4).Value = row[2];
                     errorRow++;
                 }
             }
