@@ -58,9 +58,9 @@ namespace BelbeLio.Extensions
             {
                 DataRow newRow = self.NewRow(); // 新レコードの作成
 
-                foreach (string columName in columnNames)
+                foreach (string columnName in columnNames)
                 {
-                    newRow[columName] = row[columName];
+                    newRow[columnName] = row[columnName];
                 }
 
                 // Rows go in as new rows. A duplicate primary key makes Add throw.
@@ -87,9 +87,9 @@ namespace BelbeLio.Extensions
 
             DataRow newRow = self.NewRow(); // 新レコードの作成
 
-            foreach (string columName in columnNames)
+            foreach (string columnName in columnNames)
             {
-                newRow[columName] = srcRow[columName];
+                newRow[columnName] = srcRow[columnName];
             }
             self.Rows.Add(newRow); // テーブルに追加
         }

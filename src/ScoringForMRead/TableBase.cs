@@ -375,11 +375,11 @@ namespace BelbeLio.ScoringForMRead
                 if (column.ColumnName.EndsWith("_ORIG"))
                 {
                     // Strips the five characters of "_ORIG", e.g. "点数_ORIG" gives "点数".
-                    string viewColumName = column.ColumnName.Substring(0, column.ColumnName.Length - 5);
+                    string viewColumnName = column.ColumnName.Substring(0, column.ColumnName.Length - 5);
 
                     foreach (DataRow row in _dataTable.Rows)
                     {
-                        if (row[viewColumName].ToStringOrEmpty() != row[column.ColumnName].ToStringOrEmpty())
+                        if (row[viewColumnName].ToStringOrEmpty() != row[column.ColumnName].ToStringOrEmpty())
                         {
                             return true;
                         }
